@@ -1,0 +1,22 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class CharaTapData : ScriptableObject {
+	[Serializable]
+	public class Param {
+		public Int32 step;		// 段階
+		public Int32 place;		// 場面
+		public Int32 face;		// 顔グラ	
+		public Int32 loveflg;
+		public String message;	// メッセージ
+	}
+	
+	[Serializable]
+	public class Sheet {
+		public String name = string.Empty;
+		public List<Param> list = new List<Param>();
+	}
+	
+	public List<Sheet> sheets = new List<Sheet>();
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using TapjoyUnity.Internal.UnityCompat;
+
+namespace TapjoyUnity.Internal
+{
+    #region TapjoyUnityInit
+
+    /// <content>
+    /// A component that adds initializes components.
+    /// </content>
+    public sealed class TapjoyUnityInit : MonoBehaviour
+    {
+        private static bool initialized = false;
+
+        // Initializes the Tapjoy Unity plugin required components and singletons/services.
+        void Awake()
+        {
+            if (!initialized)
+            {
+                initialized = true;
+
+                ApiBindingAndroid.Install();
+
+                SceneManager.activeSceneChanged +=
+                    (oldScene, newScene) => UnityDependency.OnActiveSceneChanged(Wrap(oldScene), Wrap(newScene));
+
+                SceneManager.sceneLoaded +=
+                    (scene, mode) => UnityDependency.OnSceneLoaded(Wrap(scene), (int)mode);
+
+                SceneManager.sceneUnloaded +=
+                    scene => UnityDependency.OnSceneUnloaded(Wrap(scene));
+
+                UnityDependency.sceneCount = () => SceneManager.sceneCount;
+                UnityDependency.GetActiveScene = () => Wrap(SceneManager.GetActiveScene());
+                UnityDependency.GetSceneAt = index => Wrap(SceneManager.GetSceneAt(index));
+
+                UnityDependency.ToJson = JsonUtility.ToJson;
+            }
+        }
+
+        private static SceneCompat Wrap(Scene scene)
+        {
+            return new SceneCompat(scene, scene.IsValid(), scene.buildIndex, scene.name, scene.path);
+        }
+    }
+
+    #endregion
+}
