@@ -459,7 +459,7 @@ public class AdventureProc  : MonoBehaviour {
         if( step == Constant.ADV_STEP.FIRST ) {
             base.StartCoroutine("ActionStep");
         } else if( step == Constant.ADV_STEP.SECOND_BATTLE ) {
-            base.StartCoroutine("ActionSecondBattle");
+            base.StartCoroutine("ActionSecondBattle", activeType_Second_1 == Constant.ADV_CARDSET_2_1_TYPE.VICTORY);
         } else if( step == Constant.ADV_STEP.SECOND_BOSS ) {
             base.StartCoroutine("ActionSecondBoss");
         } else if( step == Constant.ADV_STEP.SECOND_TREASURE ) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using SaveData;
+using static SaveData;
 
 /// <summary>
 /// Shows past daughters as a paged list of 10 per page, plus one selected daughter's growth

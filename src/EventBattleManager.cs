@@ -205,7 +205,7 @@ public class EventBattleManager : MonoBehaviour
     {
         // If girlAge matches none of these stages, BattleResult is never called and the event
         // stops with no result.
-        switch (eventController.girlAge)
+        switch (eventController.girlAge - 12)
         {
             case (int)Constant.AGE.INIT:
                 BattleResult(girlTotalAbility, semiFinalAbility[0]);
@@ -252,7 +252,7 @@ public class EventBattleManager : MonoBehaviour
     //決勝
     public void FinalResult(int girlTotalAbility)
     {
-        switch (eventController.girlAge)
+        switch (eventController.girlAge - 12)
         {
             case (int)Constant.AGE.INIT:
                 BattleResult(girlTotalAbility, finalAbility[0]);

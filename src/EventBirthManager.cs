@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using SaveData;
+using static SaveData;
 
 /// <summary>
 /// Birthday present picker. Page 1 begins with a "no present" row, then one row for each gold

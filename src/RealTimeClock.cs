@@ -169,7 +169,7 @@ public class RealTimeClock : MonoBehaviour {
 		if( useRealTime ){
 
 			if( showSecondsHand == true ){
-				SecondHand.transform.localRotation = Quaternion.Euler( 0, 0, sec * SECONDStoDEGREES + modelRotationError);
+				SecondHand.transform.localRotation = Quaternion.Euler( 0, 0, -(sec * SECONDStoDEGREES + modelRotationError));
 			}
 			
 			// Real-time hands are negated and simulated ones are not, so the two modes turn in
@@ -198,6 +198,7 @@ public class RealTimeClock : MonoBehaviour {
 		// below runs.
 		HourHand = transform.Find("HourHand").gameObject;
 		MinuteHand = transform.Find("MinuteHand").gameObject;
+		SecondHand = transform.Find("SecondHand").gameObject;
 
 		//  Error checking. If any hands from the models are missing or incorrect name, then
 		// the script will not run or move the clock`s hands

@@ -75,6 +75,7 @@ public class ShopBuySet : MonoBehaviour {
             //ランダムな商品を選んできて6個表示する
             for (int i = 0; i < BUY_ITEM_NUM; i++) {
                 SaveData.MyItemData item = new SaveData.MyItemData ();
+                item.itemNo = i;    // 在庫の番号（BuyItemはこの番号で在庫から消す）
 
                 // Random.Range with int arguments excludes the upper bound, so any index of the
                 // remaining pool can be picked.

@@ -31,7 +31,7 @@ public class TitleInfoWindow : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// お知らせファイル取ってくる
-		StartCoroutine("ShowStartInfo");
+		ShowStartInfo();
 	}
 	
 	// ========================================================

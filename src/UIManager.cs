@@ -1258,7 +1258,7 @@ public class UIManager : MonoBehaviour
         // ボタンを出す
         if (result)
         {
-            Instantiate(this.advRewardButtonPref);
+            Instantiate(this.advRewardButtonPref).name = "AdvRewardButton";
         }
     }
 
@@ -1273,14 +1273,14 @@ public class UIManager : MonoBehaviour
             // key. A year of 0 is treated as never received.
             if (recieveYear != this.gamedata.year)
             {
-                Instantiate(this.goldRewardButtonPref);
+                Instantiate(this.goldRewardButtonPref).name = "GoldRewardButton";
             }
         }
     }
 
     public void OnClickAdvRewardButton()
     {
-        Instantiate(this.advRewardWindowPref);
+        Instantiate(this.advRewardWindowPref).name = "AdvRewardWindow";
     }
 
     public void OnClickGoldRewardButton()
@@ -1290,7 +1290,7 @@ public class UIManager : MonoBehaviour
         // open a second window.
         if (recieveYear != this.gamedata.year)
         {
-            Instantiate(this.goldRewardWindowPref);
+            Instantiate(this.goldRewardWindowPref).name = "GoldRewardWindow";
         }
     }
 

@@ -1,0 +1,15 @@
+// Stand-in for Unity's UI Graphic / MaskableGraphic bases and UIBehaviour (engine not available here)
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour {}
+}
+
+namespace UnityEngine.UI
+{
+	public abstract class Graphic : EventSystems.UIBehaviour
+	{
+		public Color color = Color.white;
+	}
+
+	public abstract class MaskableGraphic : Graphic {}
+}

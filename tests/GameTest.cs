@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh engine, its own data folder (PlayerPrefs, downloads) and cloud folder,
+/// and the server stand-in on 127.0.0.1.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static StaticFileServer server;
+	protected readonly string dataDir;
+
+	protected GameTest()
+	{
+		if (server == null) {
+			server = StaticFileServer.Start(Path.Combine(RepoRoot(), "stubs", "server"), 0);
+		}
+		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
+		dataDir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Environment.SetEnvironmentVariable("NCMB_DIR", Path.Combine(dataDir, "cloud"));
+		EngineHost.Reset();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+	}
+
+	protected static string RepoRoot()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(dir, "stubs", "server"))) {
+			dir = Path.GetDirectoryName(dir);
+		}
+		return dir;
+	}
+
+	/// <summary>No error was logged since the engine was reset.</summary>
+	protected static void AssertNoErrors()
+	{
+		Assert.Equal(new string[0], EngineHost.Errors.ToArray());
+	}
+}
