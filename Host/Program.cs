@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -40,12 +41,10 @@ public static class HostPlayer
 
 	public static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-	// The repository root: the first folder up from the build output that holds stubs/server.
-	public static string RepoRoot()
+	// The repository root: the folder above Host/, wherever the build output lies.
+	public static string RepoRoot([CallerFilePath] string thisFile = "")
 	{
-		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-			if (Directory.Exists(Path.Combine(d.FullName, "stubs", "server"))) return d.FullName;
-		throw new DirectoryNotFoundException("no stubs/server above " + AppContext.BaseDirectory);
+		return Path.GetDirectoryName(Path.GetDirectoryName(thisFile));
 	}
 
 	// Builds a scene's objects when it loads, by its name.
@@ -58,6 +57,7 @@ public static class HostPlayer
 			case "Opening": OpeningScene.Build(); break;
 			case "NameMaking": NameMakingScene.Build(); break;
 			case "GameMain": GameMainScene.Build(); break;
+			case "DebugScene": DebugScene.Build(); break;
 			default: Debug.LogError("Host: no builder for scene " + name); break;
 		}
 	}
@@ -145,6 +145,8 @@ public static class HostPlayer
 	// GameMain: the login bonus board (if today's bonus is due) read and closed, the start filter gone.
 	public static string SettleMain()
 	{
+		// GameManager.Start shows the start filter and makes the login bonus board.
+		if (!EngineHost.RunUntil(() => GameObject.Find("startFilter") != null, 2f)) return "GameManager did not start";
 		EngineHost.RunUntil(() => GameObject.Find("LoginBonusSet") == null || GameObject.Find("LoginBonusFront(Clone)") != null, 6f);
 		if (GameObject.Find("LoginBonusFront(Clone)") != null) {
 			EngineHost.RunSeconds(1.5f);

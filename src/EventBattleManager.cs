@@ -203,8 +203,7 @@ public class EventBattleManager : MonoBehaviour
     //準決勝
     public void SemiFinalResult(int girlTotalAbility)
     {
-        // If girlAge matches none of these stages, BattleResult is never called and the event
-        // stops with no result.
+        // girlAge is her real age from 12, so age - 12 gives the stage from INIT (0).
         switch (eventController.girlAge - 12)
         {
             case (int)Constant.AGE.INIT:

@@ -129,7 +129,7 @@ public class ShopManager : MonoBehaviour {
 		}
 
         FadeOutSheet (sheet_buy);
-        FadeInSheet (sheet_sell, false);
+        FadeInSheet (sheet_sell, true);
 
         activeSheet = ACTIVE_SHEET.SELL;
         tabBuyImage.sprite = tabBuySprites [TAB_OFF];

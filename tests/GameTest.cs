@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		if (server == null) {
-			server = StaticFileServer.Start(Path.Combine(RepoRoot(), "stubs", "server"), 0);
+			server = StaticFileServer.Start(Path.Combine(HostPlayer.RepoRoot(), "stubs", "server"), 0);
 		}
 		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
 		dataDir = Directory.CreateTempSubdirectory("game-test-").FullName;
@@ -34,14 +34,6 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 	}
 
-	protected static string RepoRoot()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs", "server"))) {
-			dir = Path.GetDirectoryName(dir);
-		}
-		return dir;
-	}
 
 	/// <summary>No error was logged since the engine was reset.</summary>
 	protected static void AssertNoErrors()

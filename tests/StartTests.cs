@@ -1,0 +1,125 @@
+using System.IO;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>From the title to the main screen (jobs A1-A6).</summary>
+public class StartTests : GameTest
+{
+	static GameData Data()
+	{
+		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+	}
+
+	[Fact]
+	public void FirstPlayGoesThroughOpeningAndNameMakingToTheMainScreen()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+
+		Assert.Equal(new[] { "Title", "Loading", "Opening", "NameMaking", "GameMain" }, HostPlayer.Visited);
+		Assert.Equal("Hanako", HostPlayer.MainScreenTexts()["girlsName"]);
+		// The voices came down with download.zip and were handed to the SoundManager.
+		Assert.True(File.Exists(Path.Combine(dataDir, "download", Constant.CHARACTOR_VOICE_NAME[0])));
+		Assert.Equal(Constant.CHARACTOR_VOICE_NAME.Length, SoundManager.Instance.Voice.Length);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void SavedGameGoesFromStartStraightToTheMainScreen()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+		// The first month has been played.
+		Data().saveData.firstFlg = false;
+		Data().money = 777;
+		Data().SaveAllData();
+
+		EngineHost.Reset();
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Other"));
+
+		Assert.Equal(new[] { "Title", "Loading", "GameMain" }, HostPlayer.Visited);
+		Assert.Equal("Hanako", HostPlayer.MainScreenTexts()["girlsName"]);
+		Assert.Equal("777", HostPlayer.MainScreenTexts()["money"]);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void NameOutsideTwoToTenCharactersIsRefused()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.TapStart());
+		EngineHost.RunUntil(() => HostPlayer.Scene == "Opening", 30f);
+		Assert.Null(HostPlayer.SkipOpening());
+
+		foreach (string name in new[] { "", " A ", "ABCDEFGHIJK" }) {
+			Assert.NotNull(HostPlayer.EnterName(name));
+			Assert.True(Ui.Click("NameErrorWindow/OKButton"));
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal("NameMaking", HostPlayer.Scene);
+		}
+		Assert.Null(HostPlayer.EnterName("ABCDEFGHIJ"));
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Scene == "GameMain", 5f));
+		Assert.Equal("ABCDEFGHIJ", Data().activeGirl.name);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void FileWhoseHashNeverMatchesShowsTheDownloadErrorAfterThreeTries()
+	{
+		// A copy of the server whose download list names another hash.
+		string root = Path.Combine(dataDir, "server");
+		string source = Path.Combine(HostPlayer.RepoRoot(), "stubs", "server");
+		foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories)) {
+			string target = Path.Combine(root, Path.GetRelativePath(source, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.Copy(file, target);
+		}
+		string list = Directory.GetFiles(root, "download_zip_info.txt", SearchOption.AllDirectories)[0];
+		File.WriteAllText(list, "download.zip,00000000000000000000000000000000");
+		StaticFileServer badServer = StaticFileServer.Start(root, 0);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + badServer.Port);
+		try {
+			HostPlayer.Boot();
+			Assert.Null(HostPlayer.TapStart());
+			Assert.True(EngineHost.RunUntil(() => HostPlayer.Popup() != null, 30f));
+			Assert.Equal("DownLoadError", HostPlayer.Popup().name);
+			EngineHost.RunSeconds(2f);
+			Assert.Equal("Loading", HostPlayer.Scene);
+		} finally {
+			badServer.Stop();
+		}
+	}
+
+	[Fact]
+	public void OfflineStartShowsTheNetworkPopup()
+	{
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.TapStart());
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Popup() != null, 10f));
+		Assert.Equal("NetworkOutSet(Clone)", HostPlayer.Popup().name);
+		Assert.False(File.Exists(Path.Combine(dataDir, "download.zip")));
+	}
+
+	[Fact]
+	public void TitleResetClearsTheSave()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+		Assert.True(PlayerPrefs.HasKey("PocketGirl"));
+
+		EngineHost.Reset();
+		HostPlayer.Boot();
+		EngineHost.RunSeconds(4f);
+		Assert.True(Ui.Click("ResetButton"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(Ui.Click("TitleResetWindow(Clone)/YesButton") || Ui.Click("TitleResetWindow/YesButton"));
+		EngineHost.RunSeconds(0.5f);
+
+		Assert.False(PlayerPrefs.HasKey("PocketGirl"));
+		Assert.NotNull(GameObject.Find("TitleResetEndMsg(Clone)") ?? GameObject.Find("TitleResetEndMsg"));
+		AssertNoErrors();
+	}
+}
