@@ -103,6 +103,8 @@ public class RewardMovieManager : MonoBehaviour
 		// Stores the in-game year so the gold reward can be limited to once per year.
 		PlayerPrefs.SetInt("GoldRewardYear", gameData.year);
 		GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().ShowToast("2000Goldを手に入れました！");
+		// 保存しておく
+		gameData.Save();
 		if (GameObject.Find("GoldRewardWindow")) {
 			Destroy(GameObject.Find("GoldRewardWindow"));
 		}

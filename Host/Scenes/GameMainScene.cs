@@ -40,8 +40,12 @@ public static class GameMainScene
 				Ui.Prefab("hartDownEffect", p => p.AddComponent<Image>()),
 				Ui.Prefab("hartUpEffect", p => p.AddComponent<Image>()),
 			};
-			// TODO (their issues): ScheduleSet, AdventureSet, AlbumSet, OptionSet, ItemSet, ShopSet,
+			// TODO (their issues): OptionSet,
 			// KakinSelectSet, StatusSet, reviewWindowPref and the reward movie prefabs.
+			ui.OptionSet = OptionPrefabs.OptionWindow();
+			ui.AlbumSet = AlbumPrefabs.AlbumSet();
+			ShopPrefabs.Register(ui);	// ui.ShopSet, ui.ItemSet
+			MainScreenPrefabs.Register(ui);	// ui.reviewWindowPref, the interstitial objects
 
 			// GameManager (+ EventController and the month's party maker)
 			GameObject manager = new GameObject("GameManager");
@@ -54,23 +58,25 @@ public static class GameMainScene
 			gm.loginBonusSetPref = LoginBonusPrefab();
 			gm.toast = ToastPrefab();
 			gm.exitWindow = TitleScene.ExitWindowPrefab();
-			gm.testFilterPref = Ui.Prefab("TestFilter", p => p.AddComponent<Image>());
-			// TODO (events issue): gm.endingSet, gm.endingBeforeMonth.
+			DebugPrefabs.Register(gm, canvas);
 			EventController events = manager.AddComponent<EventController>();
 			events.eventData = Resources.Load<EventData>("EventData");
-			// TODO (month and events issues): events.eventSet, events.preEndingEventSet.
+			MonthPrefabs.Register(ui, events);	// ui.ScheduleSet, events.eventSet
+			StoryEventPrefabs.Register(gm, events);	// Prefabs/Event/*, preEndingEventSet, endingSet, endingBeforeMonth
 			manager.AddComponent<AdventurePartyMaker>().advPartyData = Resources.Load<AdvPartyData>("AdvPartyData");
 
 			GameObject info = new GameObject("InfoBoard");
 			info.tag = "InfoBoard";
 			InfoBoardManager board = info.AddComponent<InfoBoardManager>();
-			board.button = GameObject.Find("InfoButton") ?? canvas.transform.Find("MainUI/upperRight/InfoButton").gameObject;
+			board.button = canvas.transform.Find("MainUI/upperRight/InfoButton").gameObject;
 			board.infoBoardPref = InfoBoardPrefab();
-			canvas.transform.Find("MainUI/upperRight/InfoButton").GetComponent<Button>().onClick.AddListener(board.SelectInfoButton);
+			board.button.GetComponent<Button>().onClick.AddListener(board.SelectInfoButton);
 
 			GameObject movie = new GameObject("MovieController");
 			movie.tag = "MovieController";
 			movie.AddComponent<RewardMovieManager>();
+			AdventurePrefabs.Register(ui, movie.GetComponent<RewardMovieManager>());
+			CrystalPrefabs.Register(ui, movie.GetComponent<RewardMovieManager>());	// KakinSelectSet, gold reward movie
 
 			GameObject rakuten = new GameObject("RakutenReward");
 			rakuten.tag = "RakutenReward";

@@ -151,7 +151,11 @@ namespace UnityEngine
 		static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
 		{
 			if (src is Behaviour b) ((Behaviour)dst).m_Enabled = b.m_Enabled;
-			foreach (FieldInfo f in FieldsOf(src.GetType())) f.SetValue(dst, Remap(f.GetValue(src), map));
+			foreach (FieldInfo f in FieldsOf(src.GetType())) {
+				object v = f.GetValue(src);
+				if (v is ArrayList || v is Hashtable) continue;	// Unity serializes neither: the clone keeps its own
+				f.SetValue(dst, Remap(v, map));
+			}
 		}
 
 		static object Remap(object v, Dictionary<object, object> map)

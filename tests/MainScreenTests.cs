@@ -1,0 +1,330 @@
+using System;
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The main screen's extras (jobs G1-G7).</summary>
+public class MainScreenTests : GameTest
+{
+	static GameData Data() { return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>(); }
+
+	static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
+
+	static bool Logged(string message) { return EngineHost.Logs.Any(l => l.message == message); }
+
+	// To the main screen; played: the first month and the tutorials are over (saved, the game started again).
+	static void ToMain(bool played = false)
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+		if (!played) return;
+		Data().saveData.firstFlg = false;
+		Data().saveData.tutoFlg_adv = false;
+		Data().SaveAllData();
+		EngineHost.Reset();
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+	}
+
+	// The main screen opened again (as at the next start of the game).
+	static void ReopenMain()
+	{
+		SceneManager.LoadScene("GameMain");
+		EngineHost.Step();
+		Assert.Null(HostPlayer.SettleMain());
+	}
+
+	// The save as the next start of the game reads it.
+	static GameData Saved()
+	{
+		EngineHost.Reset();
+		Persistent.Build();
+		Data().Load();
+		return Data();
+	}
+
+	// ---- G1 login bonus ----
+
+	[Fact]
+	public void LoginBonusStampsTheDayPaysAndClosesToTheMainScreen()
+	{
+		ToMain();
+		PlayerPrefs.DeleteKey("lastYear");	// no login saved yet: a first login
+		int money = Data().money;
+		SceneManager.LoadScene("GameMain");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("LoginBonusFront(Clone)") != null, 6f));
+		Animator stamp = Find<Animator>("LoginBonusSet/hanko1");
+		Assert.Equal(new[] { "Active" }, stamp.triggers);
+		Assert.Null(GameObject.Find("LoginBonusSet/hanko2"));
+		LoginBonusFront front = Find<LoginBonusFront>("LoginBonusFront(Clone)");
+		Assert.Same(front.bonusImages[0], front.icon.sprite);
+		Assert.True(Ui.Click("LoginBonusFront(Clone)/CloseButton"));	// too early: the text is still coming
+		EngineHost.Step();
+		Assert.NotNull(GameObject.Find("LoginBonusFront(Clone)"));
+
+		EngineHost.RunSeconds(1.5f);
+		Assert.True(Ui.Click("LoginBonusFront(Clone)/CloseButton"));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("startFilter") == null, 5f));
+		Assert.Null(GameObject.Find("LoginBonusSet"));
+		Assert.Equal(money + 500, Data().money);
+		Assert.Equal(1, PlayerPrefs.GetInt("BonusCount"));
+		AssertNoErrors();
+		Assert.Equal(money + 500, Saved().money);
+	}
+
+	// The last login saved as the code saves it, then the main screen opened: what was paid (money, crystals).
+	static (int, int) LoginAfter(DateTime last, int streak)
+	{
+		PlayerPrefs.SetInt("lastYear", last.Year);
+		PlayerPrefs.SetInt("lastMonth", last.Month);
+		PlayerPrefs.SetInt("lastDay", last.Day);
+		PlayerPrefs.SetInt("lastWeek", (int)last.DayOfWeek);
+		PlayerPrefs.SetInt("BonusCount", streak);
+		int money = Data().money, crystal = Data().crystal;
+		ReopenMain();
+		return (Data().money - money, Data().crystal - crystal);
+	}
+
+	[Fact]
+	public void LoginBonusGoesOnDayByDayAndStartsAgainAfterAGapOrInANewWeek()
+	{
+		ToMain();
+		DateTime today = DateTime.Today;
+		// The week runs Monday to Sunday.
+		DateTime monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
+		var day1 = (500, 0);
+		Assert.Equal(monday == today ? day1 : (1000, 0), LoginAfter(today.AddDays(-1), 1));
+		Assert.Equal(monday == today ? day1 : (0, 3), LoginAfter(today.AddDays(-1), 6));	// day 7: crystals
+		Assert.Equal(today.AddDays(-6) < monday ? day1 : (2000, 0), LoginAfter(today.AddDays(-6), 2));
+		Assert.Equal(day1, LoginAfter(monday.AddDays(-1), 4));	// last week's Sunday
+		Assert.Equal(day1, LoginAfter(today.AddDays(-7), 3));
+		Assert.Equal(1, PlayerPrefs.GetInt("BonusCount"));
+		Assert.Equal(today.Day, PlayerPrefs.GetInt("lastDay"));
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void NoLoginBonusTwiceADayNorWhenTheClockWentBack()
+	{
+		ToMain();
+		Assert.Equal((0, 0), LoginAfter(DateTime.Today, 1));
+		DateTime tomorrow = DateTime.Today.AddDays(1);
+		Assert.Equal((0, 0), LoginAfter(tomorrow, 1));
+		Assert.Equal(tomorrow.Day, PlayerPrefs.GetInt("lastDay"));
+		AssertNoErrors();
+	}
+
+	// ---- G2 notice board ----
+
+	[Fact]
+	public void NoticeBoardMarksANewNoticeAndShowsIt()
+	{
+		ToMain();
+		Animator button = Find<Animator>("InfoButton");
+		Assert.Equal("NewInfo", button.triggers.Last());
+		Assert.True(Ui.Click("InfoButton"));
+		EngineHost.Step();
+		Assert.Equal("今月のお知らせ\r\n武闘会は毎年秋に開かれます。\r\n娘の力を上げて優勝をめざしましょう。\r\n",
+			Ui.TextOf("InfoBoardWindow/paper/messageText"));
+		Assert.Equal("Normal", button.triggers.Last());
+		Assert.True(Ui.Click("InfoBoardWindow/paper/CloseButton"));
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("InfoBoardWindow"));
+
+		// Read once: the next month's check leaves the button as it is.
+		button.triggers.Clear();
+		Find<InfoBoardManager>("InfoBoard").CheckNewInfo();
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(new[] { "Normal" }, button.triggers);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void WithoutANoticeTheBoardShowsTheAdAndItsLink()
+	{
+		ToMain();
+		// A server with the ad files only.
+		string root = Path.Combine(dataDir, "server");
+		string source = Path.Combine(HostPlayer.RepoRoot(), "stubs", "server");
+		foreach (string file in Directory.GetFiles(source, "android_koukoku_*", SearchOption.AllDirectories)) {
+			string target = Path.Combine(root, Path.GetRelativePath(source, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.Copy(file, target);
+		}
+		StaticFileServer adServer = StaticFileServer.Start(root, 0);
+		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + adServer.Port);
+		try {
+			Find<InfoBoardManager>("InfoBoard").CheckNewInfo();
+			EngineHost.RunSeconds(0.5f);
+		} finally {
+			adServer.Stop();
+		}
+		Assert.True(Ui.Click("InfoButton"));
+		EngineHost.Step();
+		Assert.Equal("広告のお知らせです。\r\nタップするとページを開きます。\r\n", Ui.TextOf("InfoBoardWindow/koukokuSet/koukokuMsgText"));
+		Assert.True(Ui.Click("InfoBoardWindow/koukokuSet/YesButton"));
+		Assert.True(Logged("OpenURL: https://example.com/"));
+		Assert.True(Ui.Click("InfoBoardWindow/koukokuSet/NoButton"));
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("InfoBoardWindow"));
+		AssertNoErrors();
+	}
+
+	// ---- G3 tapping the daughter ----
+
+	[Fact]
+	public void TappingTheDaughterChangesHerFaceSpeaksAndMovesHerAffection()
+	{
+		ToMain(played: true);
+		PlayerPrefs.SetInt("pokega_voice_flg", 1);
+		CharactorTap chara = Find<CharactorTap>("chara");
+		AudioClip[] voices = SoundManager.Instance.Voice;
+		Func<AudioClip, bool> speaking = clip => Persistent.SoundObj.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip == clip);
+		// Taps there until the heart moves (and, for the head, her voice is heard); her own idle
+		// reactions in between refuse a tap, which is then tried again.
+		Func<string, int, string, bool, int> tap = (button, face, line, voice) => {
+			int hart = Data().activeGirl.hart;
+			bool heard = !voice;
+			for (int i = 0; i < 60 && (Data().activeGirl.hart == hart || !heard); i++) {
+				Assert.True(Ui.Click("chara/" + button));
+				EngineHost.Step();
+				if (chara.charactorBaseFace.sprite.name == "face_0_" + face) {
+					Assert.Equal(line, Ui.TextOf("CharactorSet/MessageSet/msgText"));
+					heard |= speaking(voices[face]);
+				}
+				EngineHost.RunSeconds(4.1f);
+			}
+			Assert.True(heard, chara.charactorBaseFace.sprite.name + " " + string.Join(",", Persistent.SoundObj.GetComponents<AudioSource>().Select(s => s.clip == null ? "-" : s.clip.name)) + " v" + voices.Length + " " + PlayerPrefs.GetInt("pokega_voice_flg", 0) + " " + Data().activeGirl.hart + " " + string.Join("|", EngineHost.Logs.Select(l => l.message).Where(m => m.Contains("oice"))));
+			return Data().activeGirl.hart - hart;
+		};
+		Assert.Equal(1, tap("headButton", 1, "えへへ、くすぐったい。", true));
+		Assert.Equal("1", Ui.TextOf("hartText"));
+		Assert.Equal(-1, tap("bustButton", 2, "もう！どこ触ってるの！", false));	// -2, but not below 0
+		Assert.Equal("0", Ui.TextOf("hartText"));
+		AssertNoErrors();
+	}
+
+	// ---- G4 tutorial ----
+
+	[Fact]
+	public void TutorialTellsTheFirstPlayThenTheAdventureAndEnds()
+	{
+		ToMain();
+		TutorialManager tuto = Find<TutorialManager>("TutorialSet");
+		Assert.Equal("ようこそ！今日からあなたがHanakoの親代わりです。", Ui.TextOf("TutorialSet/messageWindow/messageText"));
+		for (int i = 0; i < 12; i++) Assert.True(Ui.Click("TutorialSet/messageWindow"));
+		Assert.Null(GameObject.Find("TutorialSet/messageWindow"));	// waits for the first month to end
+
+		// After the first month the adventure part is told, step by step as the adventure hands it on.
+		Data().saveData.firstFlg = false;
+		Data().SaveAllData();
+		ReopenMain();
+		tuto = Find<TutorialManager>("TutorialSet");
+		string text = Ui.TextOf("TutorialSet/messageWindow/messageText");
+		foreach (Action step in new Action[] { tuto.NextTutorial, tuto.NextTutorial, tuto.AdvStep, tuto.AdvResult }) {
+			Assert.True(Ui.Click("TutorialSet/messageWindow"));
+			Assert.Null(GameObject.Find("TutorialSet/messageWindow"));
+			step();
+			Assert.NotEqual(text, text = Ui.TextOf("TutorialSet/messageWindow/messageText"));
+		}
+		Assert.True(Ui.Click("TutorialSet/messageWindow"));
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("TutorialSet"));
+		AssertNoErrors();
+		Assert.False(Saved().saveData.tutoFlg_adv);
+	}
+
+	// ---- G5 review prompt ----
+
+	[Fact]
+	public void ReviewPromptFromAge14UntilTheDaughterIsReviewed()
+	{
+		ToMain(played: true);
+		GameManager gm = Find<GameManager>("GameManager");
+		GameObject reviewBtn = GameObject.FindGameObjectWithTag("UI").GetComponent<UIManager>().reviewBtnSet;
+		Data().activeGirl.age = 14;
+		Data().activeGirl.birthMonth = Data().month;	// the prompt comes the month after her birthday month
+		gm.PassTime();
+		EngineHost.Step();
+		Assert.NotNull(GameObject.Find("ui_popup_place/ReviewWindow"));
+		Assert.True(reviewBtn.activeSelf);
+		Assert.True(Ui.Click("ReviewWindow/LaterButton"));
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("ReviewWindow"));
+
+		Assert.True(Ui.Click("btnReview"));
+		EngineHost.Step();
+		Assert.True(Ui.Click("ReviewWindow/ReviewButton"));
+		EngineHost.Step();
+		Assert.True(Logged("OpenURL: " + Constant.REVIEW_URL_ANDROID));
+		Assert.Null(GameObject.Find("ReviewWindow"));
+		Assert.False(reviewBtn.activeSelf);
+
+		// Reviewed: no prompt any more.
+		Data().activeGirl.birthMonth = Data().month;
+		gm.PassTime();
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("ReviewWindow"));
+		Assert.False(reviewBtn.activeSelf);
+		AssertNoErrors();
+		Assert.True(Saved().systemData.GetReviewFlg());
+	}
+
+	// ---- G6 clock ----
+
+	[Fact]
+	public void ClockHandsShowTheTime()
+	{
+		ToMain();
+		EngineHost.RunSeconds(1.1f);
+		DateTime now = DateTime.Now;
+		Transform clock = GameObject.Find("Clock").transform;
+		Func<string, float, float> off = (hand, deg) => {
+			float d = (clock.Find(hand).localRotation.eulerAngles.z + deg) % 360f;
+			return Math.Min(Math.Abs(d), 360f - Math.Abs(d));
+		};
+		Assert.InRange(off("SecondHand", now.Second * 6f), 0f, 12.1f);
+		Assert.InRange(off("MinuteHand", now.Minute * 6f), 0f, 6.1f);
+		Assert.InRange(off("HourHand", now.Hour * 30f + now.Minute * 0.5f), 0f, 0.6f);
+		AssertNoErrors();
+	}
+
+	// ---- G7 ads and the reward portal ----
+
+	[Fact]
+	public void AdsFollowTheServersChoiceAndTheFirstInterstitialComesAfterAMonth()
+	{
+		ToMain(played: true);
+		AdController ads = Persistent.AdObj.GetComponent<AdController>();
+		Assert.Equal(("admob", "adfuri", "admob", 10), (ads.scheduleAd, ads.adventureAd, ads.firstAd, ads.viewCount));
+		Assert.True(Logged("Admobでるよ"));	// the banner
+		Find<GameManager>("GameManager").PassTime();
+		EngineHost.RunSeconds(1f);
+		Assert.True(Logged("AdMob interstitial shown (stand-in)"));
+		Assert.True(Logged("SessionM LogAction: pokega_reward"));
+
+		// The reward portal: no rewards waiting, so its icon is hidden; a tap opens the portal.
+		Assert.False(Find<Image>("RakutenButton").enabled);
+		Assert.True(Ui.Click("RakutenButton"));
+		Assert.True(Logged("SessionM ShowPortal"));
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void NoAdsOnceTheyAreBoughtOff()
+	{
+		PlayerPrefs.SetInt("koukokuflg", 1);
+		ToMain(played: true);
+		Assert.Null(GameObject.Find("AdmobManager"));
+		Assert.Null(GameObject.Find("InterstatialManager"));
+		Find<GameManager>("GameManager").PassTime();
+		EngineHost.RunSeconds(1f);
+		Assert.False(Logged("Admobでるよ"));
+		Assert.False(Logged("AdMob interstitial shown (stand-in)"));
+		AssertNoErrors();
+	}
+}
