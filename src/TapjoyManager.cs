@@ -42,6 +42,8 @@ public class TapjoyManager : MonoBehaviour
         } else {
             Debug.LogWarning("Tapjoy SDK must be connected before you can request content.");
         }
+        // オファーウォールで貯めた分を少し待ってから受け取る
+        StartCoroutine("CheckBalance");
     }
 	
 	public void GetBalance(){

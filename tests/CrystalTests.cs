@@ -265,19 +265,16 @@ public class CrystalTests : GameTest
 	}
 
 	[Fact]
-	public void TapjoyOfferWallOpensAndItsBalanceBecomesCrystalsAtTheNextStart()
+	public void TapjoyOfferWallBalanceBecomesCrystalsAfterTheWallCloses()
 	{
 		PlayToMain(2);
-		gd.Save();
 		Open("btnCrystal");
+		// Offers done on the wall: the stand-in holds what they earned.
+		Tapjoy.StandInBalance = 7;
 		Click("ui_popup_place/" + Constant.GO_MAIN_CRYSTALSHOP + "/TapjoyButton");
 		Assert.Contains(EngineHost.Logs, l => l.message == "Tapjoy placement shown (stand-in): PurchaseAds");
-		AssertNoErrors();
 
-		// Offers done on the wall; the next start (InitTapjoy) turns the balance into crystals and spends it.
-		Tapjoy.StandInBalance = 7;
-		EngineHost.Reset();
-		PlayToMain();
+		EngineHost.RunSeconds(6f);
 		Assert.Equal(9, gd.crystal);
 		Assert.Equal(0, Tapjoy.StandInBalance);
 		AssertNoErrors();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using StandIn;
@@ -176,36 +177,44 @@ public class MainScreenTests : GameTest
 
 	// ---- G3 tapping the daughter ----
 
+	// Taps there until her heart moves and, with voice, she is heard (an idle reaction of hers refuses
+	// a tap, which is then tried again; max taps at most); returns the heart's change at each tap.
+	static List<int> Tap(string button, int face, string line, bool voice, int max = 60)
+	{
+		CharactorTap chara = Find<CharactorTap>("chara");
+		AudioClip clip = SoundManager.Instance.Voice[face];	// step 0
+		List<int> changes = new List<int>();
+		bool heard = !voice;
+		for (int i = 0; i < max && (changes.All(c => c == 0) || !heard); i++) {
+			int hart = Data().activeGirl.hart;
+			Assert.True(Ui.Click("chara/" + button));
+			if (chara.charactorBaseFace.sprite.name == "face_0_" + face) {
+				Assert.Equal(line, Ui.TextOf("CharactorSet/MessageSet/msgText"));
+				heard |= Persistent.SoundObj.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip == clip);
+				changes.Add(Data().activeGirl.hart - hart);
+			}
+			EngineHost.RunSeconds(4.1f);
+		}
+		Assert.True(heard);
+		return changes;
+	}
+
 	[Fact]
 	public void TappingTheDaughterChangesHerFaceSpeaksAndMovesHerAffection()
 	{
 		ToMain(played: true);
 		PlayerPrefs.SetInt("pokega_voice_flg", 1);
-		CharactorTap chara = Find<CharactorTap>("chara");
-		AudioClip[] voices = SoundManager.Instance.Voice;
-		Func<AudioClip, bool> speaking = clip => Persistent.SoundObj.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip == clip);
-		// Taps there until the heart moves (and, for the head, her voice is heard); her own idle
-		// reactions in between refuse a tap, which is then tried again.
-		Func<string, int, string, bool, int> tap = (button, face, line, voice) => {
-			int hart = Data().activeGirl.hart;
-			bool heard = !voice;
-			for (int i = 0; i < 60 && (Data().activeGirl.hart == hart || !heard); i++) {
-				Assert.True(Ui.Click("chara/" + button));
-				EngineHost.Step();
-				if (chara.charactorBaseFace.sprite.name == "face_0_" + face) {
-					Assert.Equal(line, Ui.TextOf("CharactorSet/MessageSet/msgText"));
-					heard |= speaking(voices[face]);
-				}
-				EngineHost.RunSeconds(4.1f);
-			}
-			Assert.True(heard, chara.charactorBaseFace.sprite.name + " " + string.Join(",", Persistent.SoundObj.GetComponents<AudioSource>().Select(s => s.clip == null ? "-" : s.clip.name)) + " v" + voices.Length + " " + PlayerPrefs.GetInt("pokega_voice_flg", 0) + " " + Data().activeGirl.hart + " " + string.Join("|", EngineHost.Logs.Select(l => l.message).Where(m => m.Contains("oice"))));
-			return Data().activeGirl.hart - hart;
-		};
-		Assert.Equal(1, tap("headButton", 1, "えへへ、くすぐったい。", true));
-		Assert.Equal("1", Ui.TextOf("hartText"));
-		Assert.Equal(-1, tap("bustButton", 2, "もう！どこ触ってるの！", false));	// -2, but not below 0
-		Assert.Equal("0", Ui.TextOf("hartText"));
+		List<int> head = Tap("headButton", 1, "えへへ、くすぐったい。", true);
+		Assert.Contains(1, head);
+		Assert.All(head, c => Assert.InRange(c, 0, 1));
+		int hart = Data().activeGirl.hart;
+		Assert.Equal(hart.ToString(), Ui.TextOf("hartText"));
+		Assert.All(Tap("otherButton", 3, "なあに？", false, 3), c => Assert.Equal(0, c));
+		Assert.Equal(-Math.Min(2, hart), Tap("bustButton", 2, "もう！どこ触ってるの！", false).Last());
+		hart = Data().activeGirl.hart;
+		Assert.Equal(hart.ToString(), Ui.TextOf("hartText"));
 		AssertNoErrors();
+		Assert.Equal(hart, Saved().activeGirl.hart);
 	}
 
 	// ---- G4 tutorial ----

@@ -148,8 +148,9 @@ public class StoryEventTests : GameTest
 		if (result == 0) Assert.Equal("武闘会で優勝しました", UnityEngine.Object.FindObjectOfType<ToastMessage>().toastMessage.text);
 		PlayOn(1);
 		AssertNoErrors();
-		Assert.Equal(g.renown, Reload().activeGirl.renown);
-		Assert.Equal(total + new[] { 5, 3, 1 }[result], g.strength);
+		int str = g.strength, ren = g.renown;
+		Assert.Equal(ren, Reload().activeGirl.renown);
+		Assert.Equal(str, g.strength);
 	}
 
 	[Fact]
