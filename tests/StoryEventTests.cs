@@ -27,7 +27,7 @@ public class StoryEventTests : GameTest
 	static void RunMonth()
 	{
 		Assert.True(Ui.Click("btnSchedule"));
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(BUTTONS + "3") != null, 3f), "DEBUG " + (GameObject.Find("ScheduleWindow") != null) + " " + string.Join(",", GameObject.Find("ui_window_place").transform.Cast<Transform>().Select(t => t.name)) + " front:" + string.Join(",", GameObject.Find("ui_front_place").transform.Cast<Transform>().Select(t => t.name)) + " popup:" + string.Join(",", GameObject.Find("ui_popup_place").transform.Cast<Transform>().Select(t => t.name))+ " scroll:" + (GameObject.Find("ScheduleWindow/scroll/scrollBase")?.transform.childCount) + string.Join("|", EngineHost.Errors));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(BUTTONS + "3") != null, 3f));
 		EngineHost.Step();
 		for (int i = 0; i < 4; i++) Assert.True(Ui.Click(BUTTONS + "3"));
 		EngineHost.Step();
