@@ -6,22 +6,12 @@ using UnityEngine.UI;
 
 public static class AlbumPrefabs
 {
-	// The album's card buttons carry their number in their name ("btnStage_8"); a tap hands it to
-	// the sheet that holds the button.
-	static int No(GameObject b) { return int.Parse(b.name.Substring(b.name.LastIndexOf('_') + 1)); }
-
-	static T Owner<T>(GameObject b) where T : Component
-	{
-		Transform t = b.transform;
-		while (t.GetComponent<T>() == null) t = t.parent;
-		return t.GetComponent<T>();
-	}
-
-	static GameObject Card(string name, System.Action<GameObject> tap)
+	// The album's card buttons (AlbumCardButton reads the number the page puts in the name).
+	static GameObject Card(string name, System.Func<AlbumCardButton, UnityEngine.Events.UnityAction> tap)
 	{
 		return Ui.Prefab(name, p => {
 			p.AddComponent<Image>();
-			p.AddComponent<Button>().onClick.AddListener(() => tap(p));
+			p.AddComponent<Button>().onClick.AddListener(tap(p.AddComponent<AlbumCardButton>()));
 		});
 	}
 
@@ -54,7 +44,7 @@ public static class AlbumPrefabs
 		return Ui.Prefab("AlbumStageSet", p => {
 			AlbumStageSet set = p.AddComponent<AlbumStageSet>();
 			Ui.Node("stageBtnBase", p);
-			set.albStageButon = Card("albStageButton", b => Owner<AlbumStageSet>(b).SelectStageButton(No(b)));
+			set.albStageButon = Card("albStageButton", c => c.TapStageButton);
 			set.btnPrev = Ui.Button("btnPrev", p, set.SelectPrevButton).gameObject;
 			set.btnNext = Ui.Button("btnNext", p, set.SelectNextButton).gameObject;
 			set.lblAge = Ui.Text("lblAge", p);
@@ -71,7 +61,7 @@ public static class AlbumPrefabs
 		return Ui.Prefab("AlbumEndingSet", p => {
 			AlbumEndingSet set = p.AddComponent<AlbumEndingSet>();
 			Ui.Node("endingBtnBase", p);
-			set.albEndingButon = Card("albEndingButton", b => Owner<AlbumEndingSet>(b).SelectEndingButton(No(b)));
+			set.albEndingButon = Card("albEndingButton", c => c.TapEndingButton);
 			set.btnPrev = Ui.Button("btnPrev", p, set.SelectPrevButton).gameObject;
 			set.btnNext = Ui.Button("btnNext", p, set.SelectNextButton).gameObject;
 			set.cardBackSprite = Ui.Sprite("Album/card_back");
@@ -93,7 +83,7 @@ public static class AlbumPrefabs
 			AlbumItemsSet set = p.AddComponent<AlbumItemsSet>();
 			set.itemData = Resources.Load<ItemData>("ItemData");
 			Ui.Node("itemBtnBase", p);
-			set.albItemButon = Card("albItemButton", b => Owner<AlbumItemsSet>(b).SelectItemButton(No(b)));
+			set.albItemButon = Card("albItemButton", c => c.TapItemButton);
 			set.btnPrev = Ui.Button("btnPrev", p, set.SelectPrevButton).gameObject;
 			set.btnNext = Ui.Button("btnNext", p, set.SelectNextButton).gameObject;
 			set.cardBackSprite = Ui.Sprite("Album/card_back");
