@@ -106,5 +106,10 @@ public class AdventureResultWindow : MonoBehaviour {
 
 		// 待機時間を動画で戻すボタン
 		GameObject.FindGameObjectWithTag("UI").GetComponent<UIManager>().ShowMovieReward_Adventure();
+
+		// 広告を外していなければ冒険後の広告
+		if (PlayerPrefs.GetInt("koukokuflg", 0) == 0) {
+			GameObject.FindGameObjectWithTag("AdManager").GetComponent<AdController>().ShowAdventureInterstitial();
+		}
 	}
 }

@@ -71,10 +71,12 @@ public class PreEventManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Leaves eventparam as it was, so after a skip SelectEventProcess runs the event only if one
-	/// was picked earlier.
+	/// Clears eventparam, so after a skip SelectEventProcess runs no event, even one picked and
+	/// cancelled earlier.
 	/// </summary>
 	public void PreEventNoSelectAlert(){
+
+		eventparam = null;
 
 		GameObject preEventAlert = Instantiate(preEventgAlert) as GameObject;
 

@@ -128,6 +128,10 @@ public class ScheduleManager : MonoBehaviour {
 		}
 		submitFlg = true;
 		SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.SCH_HANKO, 0.7f);
+		// 広告を外していなければスケジュールの広告（何回かに一度）
+		if (PlayerPrefs.GetInt("koukokuflg", 0) == 0) {
+			GameObject.FindGameObjectWithTag("AdManager").GetComponent<AdController>().ShowScheduleInterstitial();
+		}
 		// 実行中は上にもどるボタンを消す
 		ui.FadeTopButton();
 		StartCoroutine("ScheduleProc");

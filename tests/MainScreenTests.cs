@@ -71,7 +71,7 @@ public class MainScreenTests : GameTest
 		Assert.True(Ui.Click("LoginBonusFront(Clone)/CloseButton"));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("startFilter") == null, 5f));
 		Assert.Null(GameObject.Find("LoginBonusSet"));
-		Assert.Equal(money + 500, Data().money);
+		Assert.Equal((money + 500).ToString("n0"), HostPlayer.MainScreenTexts()["money"]);
 		Assert.Equal(1, PlayerPrefs.GetInt("BonusCount"));
 		AssertNoErrors();
 		Assert.Equal(money + 500, Saved().money);
@@ -95,7 +95,7 @@ public class MainScreenTests : GameTest
 	{
 		ToMain();
 		DateTime today = DateTime.Today;
-		// The week runs Monday to Sunday.
+		// The week runs Monday to Sunday: on a Monday even yesterday lies in last week.
 		DateTime monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
 		var day1 = (500, 0);
 		Assert.Equal(monday == today ? day1 : (1000, 0), LoginAfter(today.AddDays(-1), 1));
@@ -223,16 +223,16 @@ public class MainScreenTests : GameTest
 	public void TutorialTellsTheFirstPlayThenTheAdventureAndEnds()
 	{
 		ToMain();
-		TutorialManager tuto = Find<TutorialManager>("TutorialSet");
 		Assert.Equal("ようこそ！今日からあなたがHanakoの親代わりです。", Ui.TextOf("TutorialSet/messageWindow/messageText"));
 		for (int i = 0; i < 12; i++) Assert.True(Ui.Click("TutorialSet/messageWindow"));
 		Assert.Null(GameObject.Find("TutorialSet/messageWindow"));	// waits for the first month to end
+		Assert.NotNull(GameObject.Find("TutorialSet"));
 
 		// After the first month the adventure part is told, step by step as the adventure hands it on.
 		Data().saveData.firstFlg = false;
 		Data().SaveAllData();
 		ReopenMain();
-		tuto = Find<TutorialManager>("TutorialSet");
+		TutorialManager tuto = Find<TutorialManager>("TutorialSet");
 		string text = Ui.TextOf("TutorialSet/messageWindow/messageText");
 		foreach (Action step in new Action[] { tuto.NextTutorial, tuto.NextTutorial, tuto.AdvStep, tuto.AdvResult }) {
 			Assert.True(Ui.Click("TutorialSet/messageWindow"));

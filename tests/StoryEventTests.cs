@@ -224,7 +224,7 @@ public class StoryEventTests : GameTest
 
 	// With intelligence instead: the scholar's row; a "no" keeps the list, the skip row sets no ending.
 	[Fact]
-	public void PreEnding_ListFollowsHerStats_SkipSetsNoEnding()
+	public void PreEnding_ListFollowsHerStats_SkipAfterACancelledPickSetsNoEnding()
 	{
 		Boot();
 		g.age = 21; g.birthMonth = 12; g.intelligence = 100;
@@ -233,13 +233,14 @@ public class StoryEventTests : GameTest
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("PreEvent") != null, 2f));
 		Transform rows = GameObject.Find("PreEvent/scrollBase").transform;
 		Assert.Equal("学者からの手紙", rows.GetChild(0).GetComponent<PreEventProcess>().preEventText.text);
-		rows.GetChild(2).GetComponent<Button>().onClick.Invoke();
-		Assert.Equal("特殊エンディング用イベントを見ずに進みます。\r\nよろしいですか？", Ui.TextOf("PreEventAlert(Clone)/Text"));
+		// An event picked and cancelled, then the skip row: no event runs.
+		rows.GetChild(0).GetComponent<Button>().onClick.Invoke();
 		Assert.True(Ui.Click("PreEventAlert(Clone)/NOButton"));
 		EngineHost.RunSeconds(0.5f);
 		Assert.Null(GameObject.Find("PreEventAlert(Clone)"));
 		Assert.NotNull(GameObject.Find("PreEvent"));
 		rows.GetChild(2).GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("特殊エンディング用イベントを見ずに進みます。\r\nよろしいですか？", Ui.TextOf("PreEventAlert(Clone)/Text"));
 		Assert.True(Ui.Click("PreEventAlert(Clone)/OKButton"));
 		PlayOn(11);
 		Assert.Equal(0, g.specialEnding);

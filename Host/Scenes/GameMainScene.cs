@@ -41,7 +41,7 @@ public static class GameMainScene
 				Ui.Prefab("hartUpEffect", p => p.AddComponent<Image>()),
 			};
 			// TODO (their issues): OptionSet,
-			// KakinSelectSet, StatusSet, reviewWindowPref and the reward movie prefabs.
+			// KakinSelectSet, StatusSet and the reward movie prefabs.
 			ui.OptionSet = OptionPrefabs.OptionWindow();
 			ui.AlbumSet = AlbumPrefabs.AlbumSet();
 			ShopPrefabs.Register(ui);	// ui.ShopSet, ui.ItemSet
