@@ -88,6 +88,8 @@ public class RewardMovieManager : MonoBehaviour
 		ui.CloseRewardButton();
 		// Backdates the last adventure by the reset time so the wait counts as already over.
 		gameData.advLastDate = System.DateTime.Now.AddHours(-1 * Constant.ADV_RESET_TIME);
+		// 保存しておく
+		gameData.SaveAdvParty();
 		System.DateTime now = System.DateTime.Now;
 		PlayerPrefs.SetString("advRewardTime", now.ToBinary().ToString());
 		GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().ShowToast("冒険待機時間がリセットされました！");

@@ -141,6 +141,8 @@ public class AdventureTests : GameTest
 		Assert.Equal(renown + 8, saved.activeGirl.renown);
 		Assert.Equal(bag + 1, saved.itemList.Count);
 		Assert.Equal(item.item_cd, ((SaveData.MyItemData)saved.itemList[bag]).itemDetail.item_cd);
+		// The reset is kept too: no wait after a restart.
+		Assert.True(saved.advLastDate < System.DateTime.Now.AddSeconds(-Constant.ADV_CHARGE_TIME));
 	}
 
 	[Fact]

@@ -17,7 +17,7 @@ public static class AdventurePrefabs
 		ui.advRewardWindowPref = Ui.Prefab("AdvRewardWindow", p => {
 			Ui.Text("message", p, "動画を見て冒険の待機時間をリセットしますか？");
 			Ui.Button("WatchButton", p, movie.OnClickShowMovie_Adventure, "見る");
-			Ui.Button("CloseButton", p, () => p.SetActive(false), "閉じる");
+			Ui.Button("CloseButton", p, () => Object.Destroy(p), "閉じる");
 		});
 	}
 
