@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,10 @@ public class StartTests : GameTest
 	public void FirstPlayGoesThroughOpeningAndNameMakingToTheMainScreen()
 	{
 		HostPlayer.Boot();
+		// The title's news window shows the server's news.
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("TitleInfoWindow") != null, 10f));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Contains("バージョン1.0.0を公開しました。", GameObject.Find("TitleInfoWindow").GetComponent<TitleInfoWindow>().infoText.text);
 		Assert.Null(HostPlayer.PlayToMain("Hanako"));
 
 		Assert.Equal(new[] { "Title", "Loading", "Opening", "NameMaking", "GameMain" }, HostPlayer.Visited);
@@ -120,6 +125,48 @@ public class StartTests : GameTest
 
 		Assert.False(PlayerPrefs.HasKey("PocketGirl"));
 		Assert.NotNull(GameObject.Find("TitleResetEndMsg(Clone)") ?? GameObject.Find("TitleResetEndMsg"));
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void BackKeyOnTheMainScreenAsksOnceBeforeQuitting()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Step();
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Step();
+		Transform popups = GameObject.Find("ui_popup_place").transform;
+		Assert.Single(popups.Cast<Transform>(), t => t.name == "ExitWindow");
+		Assert.True(Ui.Click("ExitWindow/NoButton"));
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("ExitWindow"));
+		Assert.False(EngineHost.QuitCalled);
+
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Step();
+		Assert.True(Ui.Click("ExitWindow/YesButton"));
+		Assert.True(EngineHost.QuitCalled);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void StatusButtonSlidesTheStatusPanelInAndOut()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.PlayToMain("Hanako"));
+		Transform panel = GameObject.FindGameObjectWithTag("UI").transform.Find("MainUI/statusWindow");
+		float hidden = panel.localPosition.y;
+
+		Assert.True(Ui.Click("btnStatus"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0f, panel.localPosition.y);
+		Assert.True(Ui.Click("btnStatus"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(hidden, panel.localPosition.y);
+		Assert.NotEqual(0f, hidden);
 		AssertNoErrors();
 	}
 }
