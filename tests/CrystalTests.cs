@@ -280,4 +280,20 @@ public class CrystalTests : GameTest
 		AssertNoErrors();
 		Assert.Equal(9, Reload().crystal);
 	}
+
+	[Fact]
+	public void OfflineCrystalMenuShowsTheNoticeAndClosingItClosesTheMenu()
+	{
+		PlayToMain();
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		Assert.True(Ui.Click("btnKakin"));
+		EngineHost.RunSeconds(1.5f);
+		Assert.NotNull(GameObject.Find(Constant.GO_MAIN_KAKINSELECT_WINDOW));
+		Assert.Equal("ネットワークに接続されていません。", Popup());
+
+		Click("KakinNetworkOut(Clone)/CloseButton", 1.5f);
+		Assert.Null(GameObject.Find("KakinNetworkOut(Clone)"));
+		Assert.Null(GameObject.Find(Constant.GO_MAIN_KAKINSELECT_WINDOW));
+		AssertNoErrors();
+	}
 }

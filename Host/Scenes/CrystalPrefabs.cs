@@ -10,9 +10,11 @@ public static class CrystalPrefabs
 {
 	public static void Register(UIManager ui, RewardMovieManager movie)
 	{
+		GameObject networkOut = NetworkOut();
 		ui.KakinSelectSet = Ui.Prefab("KakinSelectSet", p => {
 			KakinSelectWindow w = p.AddComponent<KakinSelectWindow>();
-			w.kakinShopWindowPref = KakinShopWindow();
+			w.networkOutSet = networkOut;
+			w.kakinShopWindowPref = KakinShopWindow(networkOut);
 			w.reformWindowPref = ReformWindow();
 			w.clothesWindowPref = ClothesWindow();
 			w.crystalShopWindowPref = CrystalShopWindow();
@@ -32,10 +34,21 @@ public static class CrystalPrefabs
 		});
 	}
 
-	static GameObject KakinShopWindow()
+	// The offline notice of the crystal menu and its item shop: closing it closes the menus too.
+	static GameObject NetworkOut()
+	{
+		return Ui.Prefab("KakinNetworkOut", p => {
+			NetworkOutWindow win = p.AddComponent<NetworkOutWindow>();
+			Ui.Text("Text", p, "ネットワークに接続されていません。");
+			Ui.Button("CloseButton", p, win.CloseKakin, "閉じる");
+		});
+	}
+
+	static GameObject KakinShopWindow(GameObject networkOut)
 	{
 		return Ui.Prefab("KakinShopSet", p => {
 			KakinShopManager shop = p.AddComponent<KakinShopManager>();
+			shop.networkOutSet = networkOut;
 			shop.shortageAlert = Alert("KakinShortageAlert", false);
 			shop.buyAlert = Alert("KakinBuyAlert", true);
 			shop.koukokuRestartWindow = Ui.Prefab("KoukokuRestartWindow", r => {
