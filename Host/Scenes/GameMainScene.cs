@@ -40,8 +40,8 @@ public static class GameMainScene
 				Ui.Prefab("hartDownEffect", p => p.AddComponent<Image>()),
 				Ui.Prefab("hartUpEffect", p => p.AddComponent<Image>()),
 			};
-			// TODO (their issues): OptionSet,
-			// KakinSelectSet, StatusSet and the reward movie prefabs.
+			// The menu windows (UIManager.StatusSet is read by nothing); the crystal menu, the reward
+			// movie prefabs and the month's, adventure's and events' windows are registered further down.
 			ui.OptionSet = OptionPrefabs.OptionWindow();
 			ui.AlbumSet = AlbumPrefabs.AlbumSet();
 			ShopPrefabs.Register(ui);	// ui.ShopSet, ui.ItemSet
