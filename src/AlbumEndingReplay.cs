@@ -37,8 +37,9 @@ public class AlbumEndingReplay : MonoBehaviour {
 				break;
 			}
 		}
-		// A daughter with no ending yet has nothing to replay.
-		if (endingParam == null) {
+		// A daughter with no ending (0 while she is raised, 99 when reset, as AlbumHistorySet reads it)
+		// has nothing to replay.
+		if (endingParam == null || endingNo == 0) {
 			Destroy (gameObject);
 			return;
 		}

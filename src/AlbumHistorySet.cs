@@ -214,7 +214,7 @@ public class AlbumHistorySet : MonoBehaviour {
 			// エンディング年。
 			historyAfterYear = tmpData.endYear;
 			if (historyAfterYear == 0) {
-				historyAfterYear = historyBeforYear;
+				historyAfterYear = tmpData.birthYear;
 			}
 		}
 

@@ -713,12 +713,13 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This only starts the hide tween. statusView is left as it was.
+    /// Starts the hide tween and marks the panel closed, so the next ToggleStatus opens it.
     /// </summary>
     public void CloseStatus()
     {
         if (this.statusView)
         {
+            this.statusView = false;
             Hashtable hash = new Hashtable();
             hash.Add("y", STATUS_WINDOW_PASSIVE_Y);
             hash.Add("time", 0.6f);

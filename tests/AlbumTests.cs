@@ -154,6 +154,9 @@ public class AlbumTests : GameTest
 		Assert.Equal("Bea...", Txt(history, "historyPlace1/historyList_0001/name"));
 		Assert.Equal("Carol", Txt(history, "charaName"));	// the daughter now raised, last in the list
 		Assert.True(history.transform.Find("historyPlace1/historyList_0002/selectFrame").GetComponent<Image>().enabled);
+		Assert.Equal("1344年", Txt(history, "historyAfterText"));	// the newest: Carol's birth
+		Tap(history, "btnEndingReplay");		// Carol has no ending yet: nothing to replay
+		Assert.Null(GameObject.Find(Constant.GO_ALBUM_ENDING_WINDOW));
 
 		Tap(history, "historyPlace1/historyList_0000");
 		Assert.Equal("Alice", Txt(history, "charaName"));

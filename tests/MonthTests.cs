@@ -179,6 +179,47 @@ public class MonthTests : GameTest
 	}
 
 	[Fact]
+	public void EventWithoutChoices_GivesItsMoneyAndItem_NotIntoAFullBag()
+	{
+		GameData gd = Boot();
+		EventController events = GameObject.Find("GameManager").GetComponent<EventController>();
+		EventData.Param thanks = events.eventData.sheets[0].list[11];	// お手伝いのお礼: moral +1, 30 G, item 8
+		int money = gd.money, mrl = gd.activeGirl.moral, month0 = gd.month;
+		Action run = () => {
+			events.EventOccurs(thanks);
+			EngineHost.Step();
+			for (int i = 0; i < 6 && Ui.TextOf("EventWindow/messageBox/Text") != thanks.Result_Message; i++) {
+				MessageBox().onClick.Invoke();
+				EngineHost.Step();
+			}
+			MessageBox().onClick.Invoke();
+			EngineHost.RunSeconds(1.5f);
+			Assert.Null(GameObject.Find("EventWindow"));
+		};
+
+		run();
+		Assert.Equal(money + 30, gd.money);
+		Assert.Equal(mrl + 1, gd.activeGirl.moral);
+		Assert.Equal("花束", ((SaveData.MyItemData)Assert.Single(gd.itemList)).itemDetail.item_name);
+		Assert.True(gd.itemCompAry[7]);
+		Assert.Equal("1", HostPlayer.MainScreenTexts()["itemCount"]);
+		Assert.Equal(month0 % 12 + 1, gd.month);
+
+		// a full bag keeps the item out; the money still comes
+		gd.maxCarry = 1;
+		run();
+		Assert.Equal(money + 60, gd.money);
+		Assert.Single(gd.itemList);
+		AssertNoErrors();
+
+		EngineHost.Reset();
+		gd = Boot();
+		Assert.Equal(money + 60, gd.money);
+		Assert.Single(gd.itemList);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void Birthday_MovesTheDaughterToHerNextStage()
 	{
 		GameData gd = Boot();

@@ -167,6 +167,50 @@ public class StartTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(hidden, panel.localPosition.y);
 		Assert.NotEqual(0f, hidden);
+
+		// a menu pushes the shown panel back; the status button then shows it again at one tap
+		Assert.True(Ui.Click("btnStatus"));
+		EngineHost.RunSeconds(1f);
+		Assert.True(Ui.Click("btnItem"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(hidden, panel.localPosition.y);
+		Assert.True(Ui.Click("btnStatus"));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0f, panel.localPosition.y);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void OpeningWatchedToItsEndGoesOnToNameMaking()
+	{
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.TapStart());
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Scene == "Opening", 30f));
+		// the pictures and the scrolling text run for 87 s, then the name input comes
+		Assert.False(EngineHost.RunUntil(() => HostPlayer.Scene != "Opening", 80f));
+		Assert.NotEqual(0, GameObject.Find("imgField").transform.childCount);
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Scene == "NameMaking", 10f));
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void ServerOutLetsAFirstPlayStartWithoutTheDownload()
+	{
+		// nothing answers at the server's address
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
+		HostPlayer.Boot();
+		Assert.Null(HostPlayer.TapStart());
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Popup() != null, 10f));
+		Assert.Equal("ServerOut(Clone)", HostPlayer.Popup().name);
+		Assert.Contains("着せ替え、ボイス機能は制限しゲームを開始します。", Ui.TextOf("ServerOut(Clone)/Text"));
+
+		Assert.True(Ui.Click("ServerOut(Clone)/OKButton"));
+		Assert.True(EngineHost.RunUntil(() => HostPlayer.Scene == "Opening", 2f));
+		Assert.False(Data().clothesFlg);
 		AssertNoErrors();
 	}
 }

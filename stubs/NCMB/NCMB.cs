@@ -17,14 +17,7 @@ namespace NCMB
 
 	public class NCMBException : Exception
 	{
-		public string ErrorCode { get; set; }
-		public string ErrorMessage { get; set; }
-
-		public NCMBException(string code, string message) : base(message)
-		{
-			ErrorCode = code;
-			ErrorMessage = message;
-		}
+		public NCMBException(string message) : base(message) { }
 	}
 
 	public class NCMBObject
@@ -59,7 +52,7 @@ namespace NCMB
 						ObjectId = Cloud.NewId();
 					} else {
 						record = Cloud.Read(Cloud.PathOf(ClassName, ObjectId));
-						if (record == null) throw new NCMBException("E404001", "No data available.");
+						if (record == null) throw new NCMBException("No data available.");
 					}
 					foreach (KeyValuePair<string, object> kv in fields) record[kv.Key] = kv.Value;
 					record["objectId"] = ObjectId;
@@ -69,7 +62,7 @@ namespace NCMB
 				} catch (NCMBException e) {
 					error = e;
 				} catch (Exception e) {
-					error = new NCMBException("E500001", e.Message);
+					error = new NCMBException(e.Message);
 				}
 				if (callback != null) callback(error);
 			});
@@ -96,11 +89,6 @@ namespace NCMB
 			this.className = className;
 		}
 
-		public static NCMBQuery<T> GetQuery(string className)
-		{
-			return new NCMBQuery<T>(className);
-		}
-
 		public NCMBQuery<T> WhereEqualTo(string key, object value)
 		{
 			equals[key] = value;
@@ -122,7 +110,7 @@ namespace NCMB
 							found.Add((T)NCMBObject.FromRecord(className, record));
 					}
 				} catch (Exception e) {
-					error = new NCMBException("E500001", e.Message);
+					error = new NCMBException(e.Message);
 				}
 				callback(error == null ? found : null, error);
 			});

@@ -1,6 +1,6 @@
 // Helper of the plug-in stand-ins (NCMB, Tapjoy, Unity IAP; no plug-in of its own): their answers run on
-// a later frame, as the real SDKs answer asynchronously. A hidden runner object kept across scenes runs
-// what was posted in its next Update; it is made again after the host's reset destroyed it.
+// a later frame, as the real SDKs answer asynchronously. A hidden runner object kept across scenes runs,
+// in its Update, what was posted before this frame; it is made again after the host's reset destroyed it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace StandIn
 	internal class PlugInFrames : MonoBehaviour
 	{
 		static PlugInFrames runner;
-		static List<Action> queue = new List<Action>();
+		static List<KeyValuePair<int, Action>> queue = new List<KeyValuePair<int, Action>>();
 		bool dead;
 
 		public static void Post(Action action)
@@ -21,16 +21,17 @@ namespace StandIn
 				DontDestroyOnLoad(go);
 				runner = go.AddComponent<PlugInFrames>();
 			}
-			queue.Add(action);
+			queue.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
 		}
 
 		void Update()
 		{
-			Action[] now = queue.ToArray();
-			queue.Clear();
-			foreach (Action action in now) {
+			// What was posted during this frame waits for the next one.
+			List<KeyValuePair<int, Action>> now = queue.FindAll(p => p.Key < Time.frameCount);
+			queue.RemoveAll(p => p.Key < Time.frameCount);
+			foreach (KeyValuePair<int, Action> p in now) {
 				try {
-					action();
+					p.Value();
 				} catch (Exception e) {
 					Debug.LogException(e);
 				}

@@ -108,20 +108,7 @@ namespace TapjoyUnity.Internal.UnityCompat
 {
 	public class SceneCompat
 	{
-		public object Scene { get; private set; }
-		public bool IsValid { get; private set; }
-		public int BuildIndex { get; private set; }
-		public string Name { get; private set; }
-		public string Path { get; private set; }
-
-		public SceneCompat(object scene, bool isValid, int buildIndex, string name, string path)
-		{
-			Scene = scene;
-			IsValid = isValid;
-			BuildIndex = buildIndex;
-			Name = name;
-			Path = path;
-		}
+		public SceneCompat(object scene, bool isValid, int buildIndex, string name, string path) { }
 	}
 
 	// What the plug-in learns of the engine's scenes; the stand-in keeps it and does nothing with it.

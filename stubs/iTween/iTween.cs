@@ -7,7 +7,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInQuart, easeInOutQuint, easeOutExpo, easeInOutExpo }
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 
 	string type;	// "value", "move", "add" (MoveAdd), "scale"
 	Hashtable args;
@@ -51,7 +51,6 @@ public class iTween : MonoBehaviour
 	{
 		if (args.Contains("x")) v.x = Convert.ToSingle(args["x"]);
 		if (args.Contains("y")) v.y = Convert.ToSingle(args["y"]);
-		if (args.Contains("z")) v.z = Convert.ToSingle(args["z"]);
 		return v;
 	}
 
@@ -84,7 +83,7 @@ public class iTween : MonoBehaviour
 			break;
 		case "add":
 			from3 = pos;
-			Vector3 d = args.Contains("amount") ? (Vector3)args["amount"] : Override(new Vector3(0f, 0f, 0f), args);
+			Vector3 d = Override(new Vector3(0f, 0f, 0f), args);
 			to3 = new Vector3(pos.x + d.x, pos.y + d.y, pos.z + d.z);
 			break;
 		case "scale":
@@ -128,7 +127,7 @@ public class iTween : MonoBehaviour
 		if (loop == LoopType.none) {
 			Dispose();
 		} else {
-			if (loop == LoopType.loop) { percent = 0f; Apply(); } else reverse = !reverse;
+			reverse = !reverse;
 			running = 0f;
 		}
 		Callback("oncomplete", args["oncompleteparams"]);

@@ -11,20 +11,14 @@ namespace UnityEngine
 	{
 		public LogType type;
 		public string message;
-
-		public override string ToString() { return type + ": " + message; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.AddLog(LogType.Log, Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { EngineHost.AddLog(LogType.Warning, Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { EngineHost.AddLog(LogType.Error, Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { EngineHost.AddLog(LogType.Exception, exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 	}
@@ -34,13 +28,10 @@ namespace UnityEngine
 	{
 		public static float time { get { return (float)EngineHost.s_Time; } }
 		public static float deltaTime { get { return EngineHost.DeltaTime; } }
-		public static float unscaledDeltaTime { get { return EngineHost.DeltaTime; } }
-		public static float realtimeSinceStartup { get { return (float)EngineHost.s_Time; } }
-		public static float timeSinceLevelLoad { get { return (float)(EngineHost.s_Time - EngineHost.s_LevelLoadTime); } }
 		public static int frameCount { get { return EngineHost.s_Frame; } }
 	}
 
-	// Keys come only from EngineHost.PressKey: down (and held) for the one frame after the press.
+	// Keys come only from EngineHost.PressKey: down for the one frame after the press.
 	public static class Input
 	{
 		internal static HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>();
@@ -52,11 +43,10 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Escape = 27, Menu = 319
+		Escape = 27, Menu = 319
 	}
 }

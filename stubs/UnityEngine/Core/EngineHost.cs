@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float DeltaTime = 1f / 30f;
 		public static bool Echo;
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static SystemLanguage SystemLanguage = SystemLanguage.Japanese;
 		public static List<string> OpenedUrls = new List<string>();
 		public static bool QuitCalled;
 		public static List<LogEntry> Logs = new List<LogEntry>();
@@ -34,10 +33,9 @@ namespace UnityEngine
 		internal static List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
 		internal static Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 		internal static int s_Frame, s_AssetMode, s_DeferDepth;
-		internal static double s_Time, s_LevelLoadTime;
+		internal static double s_Time;
 		internal static string s_PendingScene;
 		static List<GameObject> s_Deferred = new List<GameObject>();
-		static bool s_InEndOfFrame;
 		const double Eps = 1e-5;
 
 		internal class InvokeCall { public MonoBehaviour owner; public string name; public MethodInfo method; public double due; public int frame; }
@@ -65,10 +63,6 @@ namespace UnityEngine
 			RunStarts();
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				if (!b.m_Destroyed && b.m_Started && b.m_EnabledState) CallMessage(b, "LateUpdate");
-			s_InEndOfFrame = true;
-			foreach (Coroutine c in s_Coroutines.ToArray())
-				if (!c.m_Done && c.m_Wait is WaitForEndOfFrame && c.m_EndOfFrameAt <= s_Frame) StepCoroutine(c);
-			s_InEndOfFrame = false;
 			s_Coroutines.RemoveAll(c => c.m_Done);
 			ProcessDestroyQueue();
 			ProcessSceneLoad();
@@ -122,9 +116,8 @@ namespace UnityEngine
 			Logs.Clear(); OpenedUrls.Clear();
 			QuitCalled = false;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			SystemLanguage = SystemLanguage.Japanese;
 			DeltaTime = 1f / 30f;
-			s_Frame = 0; s_Time = 0; s_LevelLoadTime = 0;
+			s_Frame = 0; s_Time = 0;
 			s_AssetMode = 0; s_DeferDepth = 0; s_PendingScene = null;
 			Input.s_Pressed.Clear(); Input.s_Down.Clear();
 			SceneManager.Reset();
@@ -165,16 +158,6 @@ namespace UnityEngine
 				GameObject c = children[i].m_GameObject;
 				if (c.m_ActiveSelf && !c.m_Destroyed) foreach (GameObject x in Walk(c)) yield return x;
 			}
-		}
-
-		internal static int RootIndex(GameObject g) { return s_Roots.Where(r => r.m_SceneId == g.m_SceneId).ToList().IndexOf(g); }
-
-		internal static void SetRootIndex(GameObject g, int index)
-		{
-			List<GameObject> same = s_Roots.Where(r => r.m_SceneId == g.m_SceneId && r != (object)g).ToList();
-			s_Roots.Remove(g);
-			if (index >= same.Count) s_Roots.Add(g);
-			else s_Roots.Insert(s_Roots.IndexOf(same[Math.Max(index, 0)]), g);
 		}
 
 		internal static void SetParent(Transform t, Transform parent, bool worldStays)
@@ -352,7 +335,6 @@ namespace UnityEngine
 			string name = s_PendingScene;
 			s_PendingScene = null;
 			foreach (GameObject g in s_Roots.ToArray()) if (g.m_SceneId == SceneManager.s_Active && !g.m_Destroyed) DestroyNow(g);
-			s_LevelLoadTime = s_Time;
 			s_DeferDepth++;
 			try { SceneManager.SwitchTo(name); }
 			finally { s_DeferDepth--; }
@@ -436,7 +418,6 @@ namespace UnityEngine
 				if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
 				c.m_Wait = y;
 				if (y is WaitForSeconds w) c.m_ResumeAt = s_Time + w.m_Seconds;
-				if (y is WaitForEndOfFrame) c.m_EndOfFrameAt = s_InEndOfFrame ? s_Frame + 1 : s_Frame;
 				return;
 			}
 		}
@@ -445,7 +426,6 @@ namespace UnityEngine
 		{
 			if (c.m_Done || c.m_LastFrame >= s_Frame) return false;
 			switch (c.m_Wait) {
-				case WaitForEndOfFrame _: return false;
 				case WaitForSeconds _: return s_Time + Eps >= c.m_ResumeAt;
 				case WWW www: return www.isDone;
 				case Coroutine other: return other.m_Done;

@@ -12,8 +12,6 @@ namespace UnityEngine.Events
 	{
 		internal List<Delegate> m_Calls = new List<Delegate>();
 
-		public void RemoveAllListeners() { m_Calls.Clear(); }
-
 		// A listener that throws is logged, and the rest still run.
 		protected void InvokeCalls(object[] args)
 		{
@@ -36,14 +34,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 		public void Invoke() { InvokeCalls(null); }
-	}
-
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-		public void Invoke(T0 arg0) { InvokeCalls(new object[] { arg0 }); }
 	}
 }

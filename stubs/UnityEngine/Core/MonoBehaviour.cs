@@ -6,29 +6,24 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction {}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction {}
-
 	// A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Routine;
 		internal string m_MethodName;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal double m_ResumeAt;
-		internal int m_LastFrame = -1, m_EndOfFrameAt;
+		internal int m_LastFrame = -1;
 		internal bool m_Done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Routine = routine; m_Stack.Push(routine); }
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Stack.Push(routine); }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -67,8 +62,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(IEnumerator routine) { StopWhere(c => c.m_Routine == routine); }
-		public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
 		public void StopCoroutine(string methodName) { StopWhere(c => c.m_MethodName == methodName); }
 		public void StopAllCoroutines() { StopWhere(c => true); }
 
@@ -90,6 +83,5 @@ namespace UnityEngine
 
 		public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.owner == (object)this && i.name == methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.s_Invokes.Exists(i => i.owner == (object)this && i.name == methodName); }
 	}
 }

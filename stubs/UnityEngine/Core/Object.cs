@@ -21,8 +21,6 @@ namespace UnityEngine
 			set { if (this is Component c && c.m_GameObject is not null) c.m_GameObject.m_Name = value; else m_Name = value; }
 		}
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// ---- Unity's fake null: a destroyed object compares equal to null ----
@@ -50,7 +48,6 @@ namespace UnityEngine
 		// ---- Destroy ----
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj is not null) EngineHost.s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, EngineHost.s_Time + t)); }
-		public static void DestroyImmediate(Object obj) { if (obj is not null) EngineHost.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -76,23 +73,12 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 		public static Object Instantiate(Object original) { return Clone(original, null, false); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return Clone(original, parent, false, t => { t.position = position; t.rotation = rotation; });
-		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
 
 		// Clones the whole hierarchy; references into it are pointed at the clones. The clone is
 		// built as an asset (no lifecycle), then put into its scene and woken up.
-		static Object Clone(Object original, Transform parent, bool worldStays, Action<Transform> place = null)
+		static Object Clone(Object original, Transform parent, bool worldStays)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -111,7 +97,6 @@ namespace UnityEngine
 			int scene = parent is not null ? parent.m_GameObject.m_SceneId : EngineHost.NewObjectScene();
 			EngineHost.SetScene(root, scene);
 			if (parent is not null) EngineHost.SetParent(root.m_Transform, parent, worldStays);
-			place?.Invoke(root.m_Transform);
 			EngineHost.Activate(root);
 			return (Object)map[original];
 		}

@@ -9,11 +9,7 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-	public class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
+	public class ScriptableObject : Object {}
 
 	public static class Resources
 	{
@@ -45,9 +41,9 @@ namespace UnityEngine
 	// Fields only (public ones), as Unity's JsonUtility.
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerOptions s_Options = MakeOptions(false), s_Pretty = MakeOptions(true);
+		static readonly JsonSerializerOptions s_Options = MakeOptions();
 
-		static JsonSerializerOptions MakeOptions(bool indented)
+		static JsonSerializerOptions MakeOptions()
 		{
 			DefaultJsonTypeInfoResolver resolver = new DefaultJsonTypeInfoResolver();
 			resolver.Modifiers.Add(info => {
@@ -56,14 +52,12 @@ namespace UnityEngine
 					if (!(info.Properties[i].AttributeProvider is FieldInfo)) info.Properties.RemoveAt(i);
 			});
 			return new JsonSerializerOptions {
-				IncludeFields = true, WriteIndented = indented, TypeInfoResolver = resolver,
+				IncludeFields = true, TypeInfoResolver = resolver,
 				ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true
 			};
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-		public static string ToJson(object obj, bool prettyPrint) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options); }
-		public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
+		public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
 		public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, s_Options); }
 	}
 }

@@ -8,9 +8,9 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
-	public struct Scene : IEquatable<Scene>
+	public struct Scene
 	{
 		internal int m_Handle;
 
@@ -18,11 +18,9 @@ namespace UnityEngine.SceneManagement
 
 		SceneManager.SceneInfo Info { get { return SceneManager.s_Scenes.TryGetValue(m_Handle, out SceneManager.SceneInfo i) ? i : null; } }
 
-		public int handle { get { return m_Handle; } }
 		public string name { get { return Info?.name; } }
 		public int buildIndex { get { return Info != null ? Info.buildIndex : -1; } }
 		public string path { get { return Info != null && Info.buildIndex >= 0 ? "Assets/Scenes/" + Info.name + ".unity" : ""; } }
-		public bool isLoaded { get { return Info != null && Info.loaded; } }
 		public bool IsValid() { return Info != null; }
 
 		public GameObject[] GetRootGameObjects()
@@ -30,17 +28,11 @@ namespace UnityEngine.SceneManagement
 			int h = m_Handle;
 			return EngineHost.s_Roots.Where(g => g.m_SceneId == h && !g.m_Destroyed).ToArray();
 		}
-
-		public static bool operator ==(Scene a, Scene b) { return a.m_Handle == b.m_Handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.m_Handle != b.m_Handle; }
-		public bool Equals(Scene o) { return m_Handle == o.m_Handle; }
-		public override bool Equals(object o) { return o is Scene s && Equals(s); }
-		public override int GetHashCode() { return m_Handle; }
 	}
 
 	public static class SceneManager
 	{
-		internal class SceneInfo { public string name; public int buildIndex; public bool loaded; }
+		internal class SceneInfo { public string name; public int buildIndex; }
 
 		internal static Dictionary<int, SceneInfo> s_Scenes = new Dictionary<int, SceneInfo>();
 		internal static int s_Active;
@@ -58,10 +50,10 @@ namespace UnityEngine.SceneManagement
 			sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
 			s_Scenes.Clear();
 			s_BuildNames.Clear();
-			s_Scenes[EngineHost.DontDestroyScene] = new SceneInfo { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+			s_Scenes[EngineHost.DontDestroyScene] = new SceneInfo { name = "DontDestroyOnLoad", buildIndex = -1 };
 			s_NextHandle = 1;
 			s_Active = s_NextHandle++;
-			s_Scenes[s_Active] = new SceneInfo { name = "", buildIndex = -1, loaded = true };	// the empty scene the player starts in
+			s_Scenes[s_Active] = new SceneInfo { name = "", buildIndex = -1 };	// the empty scene the player starts in
 		}
 
 		public static int sceneCount { get { return 1; } }
@@ -75,16 +67,14 @@ namespace UnityEngine.SceneManagement
 
 		// Takes effect at the end of the frame (EngineHost.Step).
 		public static void LoadScene(string sceneName) { EngineHost.s_PendingScene = sceneName; }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(s_BuildNames[sceneBuildIndex]); }
 
 		// The old scene's objects are gone by now; the new scene becomes active and the handlers run.
 		internal static void SwitchTo(string name)
 		{
 			Scene old = GetActiveScene();
-			s_Scenes[s_Active].loaded = false;
 			if (!s_BuildNames.Contains(name)) s_BuildNames.Add(name);
 			s_Active = s_NextHandle++;
-			s_Scenes[s_Active] = new SceneInfo { name = name, buildIndex = s_BuildNames.IndexOf(name), loaded = true };
+			s_Scenes[s_Active] = new SceneInfo { name = name, buildIndex = s_BuildNames.IndexOf(name) };
 			Raise(sceneUnloaded, old);
 			Raise(activeSceneChanged, old, GetActiveScene());
 			Raise(sceneLoaded, GetActiveScene(), LoadSceneMode.Single);

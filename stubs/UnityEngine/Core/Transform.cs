@@ -20,11 +20,9 @@ namespace UnityEngine
 		}
 
 		// ---- tree ----
-		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform parent) { SetParent(parent, true); }
+		public Transform parent { get { return m_Parent; } }
 		public void SetParent(Transform parent, bool worldPositionStays) { EngineHost.SetParent(this, parent, worldPositionStays); }
 
-		public Transform root { get { Transform t = this; while (t.m_Parent is not null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 
@@ -48,24 +46,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		List<Transform> Siblings { get { return m_Parent is not null ? m_Parent.m_Children : null; } }
-		public int GetSiblingIndex() { return Siblings != null ? Siblings.IndexOf(this) : EngineHost.RootIndex(m_GameObject); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void SetSiblingIndex(int index)
-		{
-			List<Transform> list = Siblings;
-			if (list == null) { EngineHost.SetRootIndex(m_GameObject, index); return; }
-			list.Remove(this);
-			list.Insert(System.Math.Clamp(index, 0, list.Count), this);
-		}
-
 		// ---- pose ----
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position {
 			get { return m_Parent is null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
@@ -77,7 +61,6 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -91,13 +74,10 @@ namespace UnityEngine
 		internal static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 	}
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
@@ -125,7 +105,7 @@ namespace UnityEngine
 		{
 			base.CopyValues(src);
 			if (src is RectTransform r) {
-				anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot;
+				pivot = r.pivot;
 				anchoredPosition = r.anchoredPosition; sizeDelta = r.sizeDelta;
 			}
 		}

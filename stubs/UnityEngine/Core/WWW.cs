@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 
@@ -57,10 +57,7 @@ namespace UnityEngine
 		public byte[] bytes { get { Wait(); return m_Bytes ?? new byte[0]; } }
 		public string text { get { Wait(); return m_Bytes == null ? "" : Encoding.UTF8.GetString(m_Bytes); } }
 
-		public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
-		public AudioClip GetAudioClip(bool threeD, bool stream) { Wait(); return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
+		public AudioClip GetAudioClip(bool threeD) { Wait(); return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
 		public Texture2D textureNonReadable { get { Wait(); return new Texture2D { name = Path.GetFileNameWithoutExtension(url) }; } }
-
-		public void Dispose() {}
 	}
 }

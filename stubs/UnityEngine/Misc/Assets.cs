@@ -12,21 +12,15 @@ namespace UnityEngine
 		public int width, height;
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D() {}
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture {}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Rect rect;
-		public Vector2 pivot;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+			return new Sprite { rect = rect, name = texture != null ? texture.name : "" };
 		}
 	}
 

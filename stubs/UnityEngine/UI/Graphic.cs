@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Graphic / MaskableGraphic bases and UIBehaviour (engine not available here)
+// Stand-in for Unity's UI Graphic base and UIBehaviour (engine not available here)
 namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour {}
@@ -10,6 +10,4 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 	}
-
-	public abstract class MaskableGraphic : Graphic {}
 }

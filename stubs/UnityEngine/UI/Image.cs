@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI Image (engine not available here)
 namespace UnityEngine.UI
 {
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 		float m_FillAmount = 1f;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI Text (engine not available here)
 namespace UnityEngine.UI
 {
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 	}
