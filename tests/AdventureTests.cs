@@ -80,16 +80,6 @@ public class AdventureTests : GameTest
 		return window.transform.Find(name).GetComponent<Text>().text;
 	}
 
-	// The save as a restarted game reads it.
-	static GameData Reload()
-	{
-		EngineHost.Reset();
-		Persistent.Build();
-		GameData loaded = Persistent.GameDataObj.GetComponent<GameData>();
-		loaded.Load();
-		return loaded;
-	}
-
 	[Fact]
 	public void AdventureRunsToTheResultSavesTheGainsAndTheRewardMovieResetsTheWait()
 	{

@@ -32,15 +32,6 @@ public class CrystalTests : GameTest
 		if (crystal >= 0) gd.crystal = crystal;
 	}
 
-	static GameData Reload()
-	{
-		EngineHost.Reset();
-		Persistent.Build();
-		GameData loaded = Persistent.GameDataObj.GetComponent<GameData>();
-		loaded.Load();
-		return loaded;
-	}
-
 	// The crystal button, then one of the crystal menu's buttons.
 	static void Open(string button)
 	{

@@ -9,7 +9,7 @@ public class GameDataTests : GameTest
 	static GameData NewGameData()
 	{
 		Persistent.Build();
-		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		return Data();
 	}
 
 	[Fact]

@@ -35,6 +35,22 @@ public abstract class GameTest : IDisposable
 	}
 
 
+	/// <summary>The persistent GameData object's script.</summary>
+	protected static GameData Data()
+	{
+		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+	}
+
+	/// <summary>The save as a restarted game reads it: a fresh engine, then GameData.Load.</summary>
+	protected static GameData Reload()
+	{
+		EngineHost.Reset();
+		Persistent.Build();
+		GameData loaded = Data();
+		loaded.Load();
+		return loaded;
+	}
+
 	/// <summary>No error was logged since the engine was reset.</summary>
 	protected static void AssertNoErrors()
 	{

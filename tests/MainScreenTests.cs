@@ -11,7 +11,6 @@ using Xunit;
 /// <summary>The main screen's extras (jobs G1-G7).</summary>
 public class MainScreenTests : GameTest
 {
-	static GameData Data() { return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>(); }
 
 	static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
 

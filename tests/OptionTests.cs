@@ -11,8 +11,6 @@ using Xunit;
 /// </summary>
 public class OptionTests : GameTest
 {
-	static GameData Data { get { return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>(); } }
-
 	static void ToMain(string girlName = "Hanako")
 	{
 		HostPlayer.Boot();
@@ -44,8 +42,8 @@ public class OptionTests : GameTest
 	// goes on to the main screen, not to the opening and NameMaking.
 	static void PastFirstMonth()
 	{
-		Data.saveData.firstFlg = false;
-		Data.Save();
+		Data().saveData.firstFlg = false;
+		Data().Save();
 	}
 
 	// The save as a restarted game reads it.
@@ -113,10 +111,10 @@ public class OptionTests : GameTest
 	{
 		ToMain();
 		OpenOption();
-		int money = Data.money, crystal = Data.crystal;
+		int money = Data().money, crystal = Data().crystal;
 		Assert.Equal("\nクリスタルを10個手に入れました！", Redeem("WELCOME10"));
 		Assert.Equal("\n500Goldを手に入れました！", Redeem("GOLD500"));
-		Assert.Equal(crystal + 10, Data.crystal);
+		Assert.Equal(crystal + 10, Data().crystal);
 		AssertNoErrors();
 		SaveData saved = Saved();
 		Assert.Equal(money + 500, saved.money);
@@ -129,11 +127,11 @@ public class OptionTests : GameTest
 		ToMain();
 		OpenOption();
 		Redeem("SPRING5");
-		int crystal = Data.crystal;
+		int crystal = Data().crystal;
 		Assert.Equal(SerialData.GOTCODE_MESSAGE, Redeem("SPRING5"));
 		Assert.Equal(SerialData.BADCODE_MESSAGE, Redeem("NOSUCHCODE"));
 		Assert.Equal(SerialData.BADCODE_MESSAGE, Redeem(""));
-		Assert.Equal(crystal, Data.crystal);
+		Assert.Equal(crystal, Data().crystal);
 		AssertNoErrors();
 	}
 
@@ -142,14 +140,14 @@ public class OptionTests : GameTest
 	{
 		OpenOption();
 		Click("btnTransfer");
-		Assert.True(EngineHost.RunUntil(() => !string.IsNullOrEmpty(Data.dbTransferID), 2f));
+		Assert.True(EngineHost.RunUntil(() => !string.IsNullOrEmpty(Data().dbTransferID), 2f));
 		Click("YesButton");
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("btnsStep2") != null, 2f));
 		string text = Ui.TextOf("txtMessage");
 		Assert.StartsWith("データのバックアップが成功しました。", text);
-		Assert.Contains("引き継ぎID：" + Data.dbTransferID, text);
-		Assert.Contains("引き継ぎコード：" + Data.dbTransferCode, text);
-		return new[] { Data.dbTransferID, Data.dbTransferCode };
+		Assert.Contains("引き継ぎID：" + Data().dbTransferID, text);
+		Assert.Contains("引き継ぎコード：" + Data().dbTransferCode, text);
+		return new[] { Data().dbTransferID, Data().dbTransferCode };
 	}
 
 	[Fact]

@@ -90,10 +90,7 @@ public class ShopTests : GameTest
 		Assert.Empty(GameObject.Find("ui_popup_place").transform.Cast<Transform>());
 		AssertNoErrors();
 
-		EngineHost.Reset();
-		Persistent.Build();
-		GameData saved = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
-		saved.Load();
+		GameData saved = Reload();
 		Assert.Equal(money, saved.money);
 		Assert.Equal(bought.item_cd, Assert.IsType<SaveData.MyItemData>(Assert.Single(saved.itemList)).itemDetail.item_cd);
 		Assert.Equal(5, saved.shopItemList.Count);
@@ -205,10 +202,7 @@ public class ShopTests : GameTest
 		Assert.False(Child("EquipSet(Clone)/scrollBase/1/equiped").GetComponent<Image>().enabled);
 		AssertNoErrors();
 
-		EngineHost.Reset();
-		Persistent.Build();
-		GameData saved = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
-		saved.Load();
+		GameData saved = Reload();
 		Assert.Equal(2, saved.activeGirl.equipItemNo);
 		Assert.Equal(6, saved.activeGirl.itemInt);
 	}

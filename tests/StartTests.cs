@@ -7,11 +7,6 @@ using Xunit;
 /// <summary>From the title to the main screen (jobs A1-A6).</summary>
 public class StartTests : GameTest
 {
-	static GameData Data()
-	{
-		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
-	}
-
 	[Fact]
 	public void FirstPlayGoesThroughOpeningAndNameMakingToTheMainScreen()
 	{

@@ -63,7 +63,7 @@ public class StoryEventTests : GameTest
 	}
 
 	// The save, read back in a fresh run of the engine.
-	GameData Reload()
+	GameData RestartToMain()
 	{
 		EngineHost.Reset();
 		Boot();
@@ -97,7 +97,7 @@ public class StoryEventTests : GameTest
 		PlayOn(next);
 		Assert.Equal("500", HostPlayer.MainScreenTexts()["money"]);
 		AssertNoErrors();
-		Assert.Equal(500, Reload().money);
+		Assert.Equal(500, RestartToMain().money);
 	}
 
 	[Fact]
@@ -120,7 +120,7 @@ public class StoryEventTests : GameTest
 		Assert.Equal(15 + bear.favor, g.hart);
 		PlayOn(next);
 		AssertNoErrors();
-		Assert.Empty(Reload().itemList);
+		Assert.Empty(RestartToMain().itemList);
 	}
 
 	// At 12 the semifinal needs str+int+dex 70 and the final 120: result 0 won, 1 lost the final, 2 lost the semifinal.
@@ -149,7 +149,7 @@ public class StoryEventTests : GameTest
 		PlayOn(1);
 		AssertNoErrors();
 		int str = g.strength, ren = g.renown;
-		Assert.Equal(ren, Reload().activeGirl.renown);
+		Assert.Equal(ren, RestartToMain().activeGirl.renown);
 		Assert.Equal(str, g.strength);
 	}
 
@@ -216,7 +216,7 @@ public class StoryEventTests : GameTest
 		Assert.Equal("Momoko", HostPlayer.MainScreenTexts()["girlsName"]);
 		AssertNoErrors();
 
-		gd = Reload();
+		gd = RestartToMain();
 		Assert.True(gd.unlockEndingData[16]);
 		Assert.Equal(2, gd.girlAryData.Count);
 		Assert.True(((SaveData.GirlsData)gd.girlAryData[0]).endFlg);
