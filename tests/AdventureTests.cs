@@ -17,7 +17,7 @@ public class AdventureTests : GameTest
 	{
 		HostPlayer.Boot();
 		Assert.Null(HostPlayer.PlayToMain("Hanako"));
-		gd = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		gd = Data();
 		ui = GameObject.FindGameObjectWithTag("UI").GetComponent<UIManager>();
 		Assert.Equal(3, gd.saveAdvPartyData.partys.Count);
 	}

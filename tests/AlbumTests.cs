@@ -13,7 +13,7 @@ public class AlbumTests : GameTest
 	GameObject OpenAlbum()
 	{
 		Persistent.Build();
-		GameData gd = Persistent.GameDataObj.GetComponent<GameData>();
+		GameData gd = Data();
 		gd.New();
 		gd.saveData.firstFlg = false;
 		gd.saveData.tutoFlg_adv = false;

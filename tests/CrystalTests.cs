@@ -28,7 +28,7 @@ public class CrystalTests : GameTest
 	{
 		HostPlayer.Boot();
 		Assert.Null(HostPlayer.PlayToMain("Hanako"));
-		gd = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		gd = Data();
 		if (crystal >= 0) gd.crystal = crystal;
 	}
 

@@ -28,7 +28,7 @@ public class DebugTests : GameTest
 		Assert.True(Ui.Click("StartButton"));
 		Assert.True(EngineHost.RunUntil(() => HostPlayer.Scene == "GameMain", 5f));
 		Assert.Null(HostPlayer.SettleMain());
-		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		return Data();
 	}
 
 	[Fact]

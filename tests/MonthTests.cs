@@ -14,7 +14,7 @@ public class MonthTests : GameTest
 	{
 		HostPlayer.Boot();
 		Assert.Null(HostPlayer.PlayToMain("Hanako"));
-		return GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		return Data();
 	}
 
 	// The main screen's schedule button; the window's buttons ready once the shutter opens.

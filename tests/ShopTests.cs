@@ -12,7 +12,7 @@ public class ShopTests : GameTest
 	{
 		HostPlayer.Boot();
 		Assert.Null(HostPlayer.PlayToMain("Hanako"));
-		gd = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		gd = Data();
 		Loot(bagItemCds);
 	}
 

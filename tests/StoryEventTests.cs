@@ -17,7 +17,7 @@ public class StoryEventTests : GameTest
 	{
 		HostPlayer.Boot();
 		Assert.Null(HostPlayer.PlayToMain(name));
-		gd = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
+		gd = Data();
 		g = gd.activeGirl;
 		UnityEngine.Object.Destroy(GameObject.Find("TutorialSet"));
 		EngineHost.Step();
