@@ -6,9 +6,9 @@ public class ShopPagerButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Requires objects named "ShopWindow" and "SellSet" to exist when this button starts.
+        // Requires an object named "ShopWindow" to exist when this button starts; the sheet is the one this button sits in.
         shopManager = GameObject.Find("ShopWindow").GetComponent<ShopManager>();
-        shopSellSet = GameObject.Find("SellSet").GetComponent<ShopSellSet>();
+        shopSellSet = GetComponentInParent<ShopSellSet>();
 
     }
 	

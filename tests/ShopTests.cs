@@ -120,24 +120,35 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void SellPaysTheSellingPriceAndTakesTheItemFromTheBag()
+	public void SellPaysTheSellingPriceTakesTheItemFromTheBagAndThePagesListTheBagAsItNowIs()
 	{
-		PlayToMain(1, 5);
+		PlayToMain(1, 5, 2, 3, 4, 6, 7, 8, 9, 11, 12, 1);	// 12 sellable items: two pages of 10
 		int money = gd.money;
 		Open("btnShop", Constant.GO_MAIN_SHOP_WINDOW);
 		Assert.True(Ui.Click("tabSell"));
 		EngineHost.RunSeconds(0.6f);
-		Assert.Equal(2, Rows("sellItemScroll"));
+		Assert.Equal(10, Rows("sellItemScroll"));
 		Assert.Equal("【木の剣】\r\nを150Gで売却します。\r\nよろしいですか？", Tap("sellItemScroll/1"));
 		Ok();
 
 		Assert.Equal(money + 150, gd.money);
 		Assert.Equal((money + 150).ToString("n0"), MainText("money"));
 		Assert.Equal(5, Cd(0));
-		Assert.Single(gd.itemList);
-		Assert.Equal(new[] { "2" }, Child("sellItemScroll").transform.Cast<Transform>().Select(t => t.name));
+		Assert.Equal(11, gd.itemList.Count);
+		Assert.Equal(Enumerable.Range(2, 10).Select(n => n.ToString()), Names());
+
+		// The page buttons of the rebuilt sheet page the bag as it now is.
+		Assert.True(Ui.Click("sellItemScrollBase/next"));
+		EngineHost.Step();
+		Assert.Equal(new[] { "12" }, Names());
+		Assert.True(Ui.Click("sellItemScrollBase/previous"));
+		EngineHost.Step();
+		Assert.Equal(Enumerable.Range(2, 10).Select(n => n.ToString()), Names());
+		Assert.Equal("【栄養ドリンク】\r\nを100Gで売却します。\r\nよろしいですか？", Tap("sellItemScroll/2"));
 		AssertNoErrors();
 	}
+
+	static string[] Names() { return Child("sellItemScroll").transform.Cast<Transform>().Select(t => t.name).ToArray(); }
 
 	[Fact]
 	public void AnEquippedItemIsNotSold()

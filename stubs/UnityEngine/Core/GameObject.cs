@@ -170,6 +170,15 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t is not null; t = t.m_Parent) {
+				T c = t.m_GameObject.GetComponent<T>();
+				if (c is not null) return c;
+			}
+			return default(T);
+		}
+
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 	}
 
