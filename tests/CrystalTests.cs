@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using TapjoyUnity;
 using UnityEngine;
@@ -144,10 +143,8 @@ public class CrystalTests : GameTest
 		Click(Constant.GO_MAIN_KAKINREFORM_WINDOW + "/ReturnButton");
 		Assert.Null(GameObject.Find(Constant.GO_MAIN_KAKINREFORM_WINDOW));
 
-		// Costume 1 is an image the download put in the data folder.
+		// Costume 1 is an image that the download at boot put in the data folder.
 		string body = Constant.COSTUME_IMG_NAME[gd.activeGirl.step, 1];
-		Directory.CreateDirectory(Path.Combine(dataDir, "download"));
-		File.WriteAllBytes(Path.Combine(dataDir, "download", body + ".png"), new byte[] { 1 });
 		Assert.True(Ui.Click(Constant.GO_MAIN_KAKINSELECT_WINDOW + "/btnClothes"));
 		EngineHost.RunSeconds(0.5f);
 		list = Constant.GO_MAIN_KAKINCLOTHES_WINDOW + "/scrollBase/";
