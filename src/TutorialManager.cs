@@ -38,9 +38,13 @@ public class TutorialManager : MonoBehaviour {
 		storyCount = count;
 	}
 
-	// 冒険の1,2ステージ目
+	// 冒険の1,2ステージ目（ステージ1は13、ステージ2は14。同じステージの2回目の配布では進めない）
 	public void NextTutorial () {
-		storyCount++;
+		int count = TUTO_ADV_START + GameObject.Find(Constant.GO_ADV_PROC_WINDOW).GetComponent<AdventureProc>().stage;
+		if (count == storyCount) {
+			return;
+		}
+		storyCount = count;
 		ShowStory ();
 	}
 

@@ -227,18 +227,38 @@ public class MainScreenTests : GameTest
 		Assert.Null(GameObject.Find("TutorialSet/messageWindow"));	// waits for the first month to end
 		Assert.NotNull(GameObject.Find("TutorialSet"));
 
-		// After the first month the adventure part is told, step by step as the adventure hands it on.
+		// After the first month the adventure part is told stage by stage as a real adventure deals its cards;
+		// the battle of stage 1 and the chest of stage 2 deal a second time, which moves nothing on.
 		Data().saveData.firstFlg = false;
 		Data().SaveAllData();
 		ReopenMain();
-		TutorialManager tuto = Find<TutorialManager>("TutorialSet");
-		string text = Ui.TextOf("TutorialSet/messageWindow/messageText");
-		foreach (Action step in new Action[] { tuto.NextTutorial, tuto.NextTutorial, tuto.AdvStep, tuto.AdvResult }) {
-			Assert.True(Ui.Click("TutorialSet/messageWindow"));
-			Assert.Null(GameObject.Find("TutorialSet/messageWindow"));
-			step();
-			Assert.NotEqual(text, text = Ui.TextOf("TutorialSet/messageWindow/messageText"));
+		Assert.Equal("冒険に出られるようになりました！冒険ボタンから仲間を選んで出発しましょう。", Ui.TextOf("TutorialSet/messageWindow/messageText"));
+		Assert.True(Ui.Click("TutorialSet/messageWindow"));
+		Assert.True(EngineHost.RunUntil(() => Data().advAvailableFlg, 2f));
+		Assert.True(Ui.Click("btnAdventure"));
+		EngineHost.RunSeconds(1.5f);
+		Assert.True(Ui.Click(Constant.GO_MAIN_ADVENTURE_WINDOW + "/partyListBase/party_0"));
+		Assert.True(Ui.Click(Constant.GO_MAIN_ADVENTURE_WINDOW + "/StartButton"));
+		EngineHost.Step();
+		AdventureProc proc = Find<AdventureProc>(Constant.GO_ADV_PROC_WINDOW);
+		var deals = new (Action<AdventureCard> pick, string balloon)[] {
+			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.ENEMY), "カードを1枚選んでください。敵や宝箱が出てきます。"),
+			(c => c.SetEnemyCard(Constant.ADV_CARDSET_2_1_TYPE.VICTORY), null),
+			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.TREASURE), "敵に勝つと名声やお金が手に入ります。"),
+			(c => c.SetTresureCard(Constant.ADV_CARDSET_2_2_TYPE.ITEM), null),
+			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.NONE), "最後のステージです。ボスに気をつけて！"),
+		};
+		foreach (var deal in deals) {
+			Assert.True(EngineHost.RunUntil(() => proc.proc_status == AdventureProc.ADV_PROC_STATUS.SELECT, 60f));
+			Assert.Equal(deal.balloon, Ui.TextOf("TutorialSet/messageWindow/messageText"));
+			if (deal.balloon != null) Assert.True(Ui.Click("TutorialSet/messageWindow"));
+			GameObject card = (GameObject)proc.cards[0];
+			deal.pick(card.GetComponent<AdventureCard>());
+			card.GetComponent<Button>().onClick.Invoke();
+			EngineHost.Step();
 		}
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("AdventureResultWindow") != null, 60f));
+		Assert.Equal("おつかれさまでした！冒険は時間をおくとまた行けます。", Ui.TextOf("TutorialSet/messageWindow/messageText"));
 		Assert.True(Ui.Click("TutorialSet/messageWindow"));
 		EngineHost.Step();
 		Assert.Null(GameObject.Find("TutorialSet"));
