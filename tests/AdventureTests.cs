@@ -49,32 +49,6 @@ public class AdventureTests : GameTest
 		return window.GetComponent<AdventureManager>().msgText.text;
 	}
 
-	// Plays the stages: each deck's first card is given the type the plan names for that step, then tapped.
-	static GameObject PlayStages(params object[] plan)
-	{
-		int next = 0;
-		AdventureProc proc = GameObject.Find(Constant.GO_ADV_PROC_WINDOW).GetComponent<AdventureProc>();
-		while (true) {
-			Assert.True(EngineHost.RunUntil(() => GameObject.Find("AdventureResultWindow") != null
-				|| proc.proc_status == AdventureProc.ADV_PROC_STATUS.SELECT, 60f));
-			if (GameObject.Find("AdventureResultWindow") != null) break;
-			GameObject card = (GameObject)proc.cards[0];
-			AdventureCard c = card.GetComponent<AdventureCard>();
-			object type = plan[next++];
-			switch (proc.step) {
-				case Constant.ADV_STEP.FIRST: c.SetFirstCard((Constant.ADV_CARDSET_1_TYPE)type); break;
-				case Constant.ADV_STEP.SECOND_BATTLE: c.SetEnemyCard((Constant.ADV_CARDSET_2_1_TYPE)type); break;
-				case Constant.ADV_STEP.SECOND_BOSS: c.SetBossCard((Constant.ADV_CARDSET_2_1_TYPE)type); break;
-				case Constant.ADV_STEP.SECOND_TREASURE: c.SetTresureCard((Constant.ADV_CARDSET_2_2_TYPE)type); break;
-			}
-			card.GetComponent<Button>().onClick.Invoke();
-			EngineHost.Step();
-		}
-		Assert.Equal(plan.Length, next);
-		EngineHost.RunSeconds(0.2f);
-		return GameObject.Find("AdventureResultWindow");
-	}
-
 	static string TextIn(GameObject window, string name)
 	{
 		return window.transform.Find(name).GetComponent<Text>().text;
@@ -96,7 +70,7 @@ public class AdventureTests : GameTest
 		Assert.Null(GameObject.Find(Constant.GO_MAIN_ADVENTURE_WINDOW));
 
 		// An enemy beaten, an item from a chest, the boss beaten (stage 0: rate 1, no doubling for renown).
-		GameObject result = PlayStages(Constant.ADV_CARDSET_1_TYPE.ENEMY, Constant.ADV_CARDSET_2_1_TYPE.VICTORY,
+		GameObject result = PlayStages(null, Constant.ADV_CARDSET_1_TYPE.ENEMY, Constant.ADV_CARDSET_2_1_TYPE.VICTORY,
 			Constant.ADV_CARDSET_1_TYPE.TREASURE, Constant.ADV_CARDSET_2_2_TYPE.ITEM,
 			Constant.ADV_CARDSET_1_TYPE.BOSS, Constant.ADV_CARDSET_2_1_TYPE.VICTORY);
 		Assert.Equal("勝利 2回　敗北 0回", TextIn(result, "battleText"));
@@ -145,7 +119,7 @@ public class AdventureTests : GameTest
 		Click(window, "StartButton");
 		EngineHost.Step();
 
-		GameObject result = PlayStages(Constant.ADV_CARDSET_1_TYPE.ENEMY, Constant.ADV_CARDSET_2_1_TYPE.LOSE,
+		GameObject result = PlayStages(null, Constant.ADV_CARDSET_1_TYPE.ENEMY, Constant.ADV_CARDSET_2_1_TYPE.LOSE,
 			Constant.ADV_CARDSET_1_TYPE.NONE,
 			Constant.ADV_CARDSET_1_TYPE.BOSS, Constant.ADV_CARDSET_2_1_TYPE.LOSE);
 		Assert.Equal("勝利 0回　敗北 2回", TextIn(result, "battleText"));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static world, so the tests run one at a time.
@@ -49,6 +50,36 @@ public abstract class GameTest : IDisposable
 		GameData loaded = Data();
 		loaded.Load();
 		return loaded;
+	}
+
+	/// <summary>
+	/// Plays the adventure's stages: at each deal atEachDeal runs (if given), then the deck's first card is
+	/// given the type the plan names for that step and tapped. Returns the result window.
+	/// </summary>
+	protected static GameObject PlayStages(Action atEachDeal, params object[] plan)
+	{
+		int next = 0;
+		AdventureProc proc = GameObject.Find(Constant.GO_ADV_PROC_WINDOW).GetComponent<AdventureProc>();
+		while (true) {
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("AdventureResultWindow") != null
+				|| proc.proc_status == AdventureProc.ADV_PROC_STATUS.SELECT, 60f));
+			if (GameObject.Find("AdventureResultWindow") != null) break;
+			atEachDeal?.Invoke();
+			GameObject card = (GameObject)proc.cards[0];
+			AdventureCard c = card.GetComponent<AdventureCard>();
+			object type = plan[next++];
+			switch (proc.step) {
+				case Constant.ADV_STEP.FIRST: c.SetFirstCard((Constant.ADV_CARDSET_1_TYPE)type); break;
+				case Constant.ADV_STEP.SECOND_BATTLE: c.SetEnemyCard((Constant.ADV_CARDSET_2_1_TYPE)type); break;
+				case Constant.ADV_STEP.SECOND_BOSS: c.SetBossCard((Constant.ADV_CARDSET_2_1_TYPE)type); break;
+				case Constant.ADV_STEP.SECOND_TREASURE: c.SetTresureCard((Constant.ADV_CARDSET_2_2_TYPE)type); break;
+			}
+			card.GetComponent<Button>().onClick.Invoke();
+			EngineHost.Step();
+		}
+		Assert.Equal(plan.Length, next);
+		EngineHost.RunSeconds(0.2f);
+		return GameObject.Find("AdventureResultWindow");
 	}
 
 	/// <summary>No error was logged since the engine was reset.</summary>

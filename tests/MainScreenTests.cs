@@ -240,24 +240,14 @@ public class MainScreenTests : GameTest
 		Assert.True(Ui.Click(Constant.GO_MAIN_ADVENTURE_WINDOW + "/partyListBase/party_0"));
 		Assert.True(Ui.Click(Constant.GO_MAIN_ADVENTURE_WINDOW + "/StartButton"));
 		EngineHost.Step();
-		AdventureProc proc = Find<AdventureProc>(Constant.GO_ADV_PROC_WINDOW);
-		var deals = new (Action<AdventureCard> pick, string balloon)[] {
-			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.ENEMY), "カードを1枚選んでください。敵や宝箱が出てきます。"),
-			(c => c.SetEnemyCard(Constant.ADV_CARDSET_2_1_TYPE.VICTORY), null),
-			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.TREASURE), "敵に勝つと名声やお金が手に入ります。"),
-			(c => c.SetTresureCard(Constant.ADV_CARDSET_2_2_TYPE.ITEM), null),
-			(c => c.SetFirstCard(Constant.ADV_CARDSET_1_TYPE.NONE), "最後のステージです。ボスに気をつけて！"),
-		};
-		foreach (var deal in deals) {
-			Assert.True(EngineHost.RunUntil(() => proc.proc_status == AdventureProc.ADV_PROC_STATUS.SELECT, 60f));
-			Assert.Equal(deal.balloon, Ui.TextOf("TutorialSet/messageWindow/messageText"));
-			if (deal.balloon != null) Assert.True(Ui.Click("TutorialSet/messageWindow"));
-			GameObject card = (GameObject)proc.cards[0];
-			deal.pick(card.GetComponent<AdventureCard>());
-			card.GetComponent<Button>().onClick.Invoke();
-			EngineHost.Step();
-		}
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("AdventureResultWindow") != null, 60f));
+		string[] balloons = { "カードを1枚選んでください。敵や宝箱が出てきます。", null, "敵に勝つと名声やお金が手に入ります。", null,
+			"最後のステージです。ボスに気をつけて！" };
+		int deal = 0;
+		Assert.NotNull(PlayStages(() => {
+			Assert.Equal(balloons[deal], Ui.TextOf("TutorialSet/messageWindow/messageText"));
+			if (balloons[deal++] != null) Assert.True(Ui.Click("TutorialSet/messageWindow"));
+		}, Constant.ADV_CARDSET_1_TYPE.ENEMY, Constant.ADV_CARDSET_2_1_TYPE.VICTORY,
+			Constant.ADV_CARDSET_1_TYPE.TREASURE, Constant.ADV_CARDSET_2_2_TYPE.ITEM, Constant.ADV_CARDSET_1_TYPE.NONE));
 		Assert.Equal("おつかれさまでした！冒険は時間をおくとまた行けます。", Ui.TextOf("TutorialSet/messageWindow/messageText"));
 		Assert.True(Ui.Click("TutorialSet/messageWindow"));
 		EngineHost.Step();

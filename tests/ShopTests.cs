@@ -135,7 +135,8 @@ public class ShopTests : GameTest
 		Assert.Equal((money + 150).ToString("n0"), MainText("money"));
 		Assert.Equal(5, Cd(0));
 		Assert.Equal(11, gd.itemList.Count);
-		Assert.Equal(Enumerable.Range(2, 10).Select(n => n.ToString()), Names());
+		string[] firstPage = Enumerable.Range(2, 10).Select(n => n.ToString()).ToArray();
+		Assert.Equal(firstPage, Names());
 
 		// The page buttons of the rebuilt sheet page the bag as it now is.
 		Assert.True(Ui.Click("sellItemScrollBase/next"));
@@ -143,7 +144,7 @@ public class ShopTests : GameTest
 		Assert.Equal(new[] { "12" }, Names());
 		Assert.True(Ui.Click("sellItemScrollBase/previous"));
 		EngineHost.Step();
-		Assert.Equal(Enumerable.Range(2, 10).Select(n => n.ToString()), Names());
+		Assert.Equal(firstPage, Names());
 		Assert.Equal("【栄養ドリンク】\r\nを100Gで売却します。\r\nよろしいですか？", Tap("sellItemScroll/2"));
 		AssertNoErrors();
 	}
