@@ -24,7 +24,11 @@ public class AdmobManager : MonoBehaviour {
 
 	public void ShowBanner(){
 	#if UNITY_IOS || UNITY_ANDROID
+	#if UNITY_IOS
+		string ad_id = ios_Banner;
+	#else
 		string ad_id = Android_Banner;
+	#endif
 
 		banner = new BannerView(ad_id, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
@@ -62,6 +66,10 @@ public class AdmobManager : MonoBehaviour {
 	}
 
 	public void HandleInterstitialClosed(object sender, System.EventArgs args){
+	#if UNITY_IOS || UNITY_ANDROID
+		interstitial.OnAdClosed -= HandleInterstitialClosed;
+		interstitial.Destroy();
+	#endif
 		MakeInterstatial();
 	}
 }

@@ -35,6 +35,7 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 
 		// 矢印を消す。
 		arrowFlg = false;
+		iTween.Stop(gameObject);
 	}
 
 	// Update is called once per frame
@@ -73,11 +74,10 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 	// タッチエリアをタップしたら呼ばれる
 	public void PushMsgBox() {
 		// タイプライター中なら最後まで表示して、矢印を表示する。
-		if (typewriteFlg == true && i != allText.Length) {
-			// The next tick shows all but the last character and the tick after shows the full
-			// text. A tap therefore finishes typing within two stringTime intervals rather than
-			// instantly.
-			i = allText.Length - 1;
+		if (typewriteFlg == true && i <= allText.Length) {
+			// The next tick shows the full text, so a tap finishes typing within one stringTime
+			// interval rather than instantly.
+			i = allText.Length;
 		} else {
 			arrowFlg = true;
 			// 立ち絵・テキストを送る処理。

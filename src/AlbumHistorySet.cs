@@ -142,10 +142,13 @@ public class AlbumHistorySet : MonoBehaviour {
 
 	// 履歴一覧のベースを掃除。
 	void DestroyHistoryPlace() {
+		// 削除待ちの行をGameObject.Findで拾わないよう、すぐに非表示にする。
 		foreach (Transform child in historyPlace1.transform) {
+			child.gameObject.SetActive(false);
 			Destroy(child.gameObject);
 		}
 		foreach (Transform child in historyPlace2.transform) {
+			child.gameObject.SetActive(false);
 			Destroy(child.gameObject);
 		}
 	}

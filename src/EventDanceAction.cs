@@ -194,9 +194,9 @@ public class EventDanceAction : MonoBehaviour {
     {
         status = STAT.WALK;
 
-        // Facing is chosen by comparing world position x with a local target, so the two are
-        // assumed to share the same origin. Scale 1 faces left and scale -1 faces right.
-        if (transform.position.x > posiX)
+        // Facing is chosen by comparing local position x with the local target. Scale 1 faces left
+        // and scale -1 faces right.
+        if (transform.localPosition.x > posiX)
         {
             transform.localScale = new Vector3(1, 1, 1);
         }

@@ -103,7 +103,7 @@ public class FileDownLoader : MonoBehaviour {
 			Instantiate( serverOut );
 			yield break;
 		}
-		downloadPath = www_download_file.text;
+		downloadPath = www_download_file.text.Trim();
 		
 		// Checks the server responds before the file list is fetched.
 		WWW www = new WWW( downloadPath + Constant.SERVER_CHECK );
@@ -139,8 +139,9 @@ public class FileDownLoader : MonoBehaviour {
 			
 			//取得したサーバー情報を整理
 			string txt = www_download_file.text;
-			// One line per file, each "name,hash"; a line with no comma makes sp1[1] throw.
-			string[] sp0 = txt.Split('\n');
+			// One line per file, each "name,hash"; empty lines and CR of CRLF endings are dropped, a
+			// line with no comma makes sp1[1] throw.
+			string[] sp0 = txt.Split( new char[]{ '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
 			
 			// All four arrays share the same index, so a file's name, hash, retry count and result
 			// stay aligned.
@@ -205,7 +206,10 @@ public class FileDownLoader : MonoBehaviour {
 			
 		}
 		
-		// Unzips after the loop, but unawaited writes may still be running at this point.
+		// Unzips once every file is written and verified, unawaited writes and retries included.
+		while( procCounter < fileName.Length ){
+			yield return null;
+		}
 		string zipfilePath = Application.persistentDataPath + "/download.zip";
 		string exportLocation = Application.persistentDataPath;
 		ZipUtil.Unzip(zipfilePath, exportLocation);

@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
 
     public bool TestFlg;
 
-    private float adventureTime;
+    private float adventureTime = Constant.ADV_CHARGE_TIME;
 
     private bool interstitialFlg;
 
@@ -90,8 +90,8 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        // Started before gameData is set; until the request ends, adventureTime stays 0, so the
-        // cooldown shows as ready.
+        // Started before gameData is set; until the request ends, adventureTime keeps
+        // Constant.ADV_CHARGE_TIME.
         StartCoroutine(GetNetworkAdvTime());
 
         gameData = gameObj.GetComponent<GameData>();

@@ -128,8 +128,8 @@ public class InfoBoardManager : MonoBehaviour
         //到着オブジェクトを非表示に
         NonActiveInfoButton();
 
-        //バージョンをローカルファイルに保存
-        PlayerPrefs.SetString (NEWINFO_SAVEFILE, newInfoVersion);
+        //バージョンをローカルファイルに保存（取れていなければ前のまま）
+        if (newInfoVersion != string.Empty) PlayerPrefs.SetString (NEWINFO_SAVEFILE, newInfoVersion);
 		PlayerPrefs.Save ();
 
 		if(koukokuSuccessFlg) {

@@ -64,8 +64,7 @@ public class NCMBClass : MonoBehaviour
 			randomCode.Append(c);
 		}
 		// A fresh code is made on every backup, so the previous code stops matching once this save
-		// succeeds.
-		gdata.dbTransferCode = randomCode.ToString();
+		// succeeds; it is kept locally only then.
 		NCMB.NCMBObject o = new NCMB.NCMBObject("SaveData");
 		o.ObjectId = gdata.dbTransferID;
 		
@@ -83,6 +82,7 @@ public class NCMBClass : MonoBehaviour
 			{
 				backupResultFlg = 2;
 			} else {
+				gdata.dbTransferCode = randomCode.ToString();
 				backupResultFlg = 1;
 			}
 		});

@@ -57,6 +57,9 @@ public class PresentAlert : MonoBehaviour {
     /// </summary>
     public void SelectItemOK() {
 
+        // A tap after OK or NO, while the window waits to close, does nothing.
+        if (IsInvoking("DestroyWindow")) return;
+
         if (itemFlg)
         {
 

@@ -194,11 +194,10 @@ public class RealTimeClock : MonoBehaviour {
 	// Getting the clocks hand Gameobjects
 	void GetHands(){
 
-		// Find returns null for a missing child, and .gameObject on that throws before the check
-		// below runs.
-		HourHand = transform.Find("HourHand").gameObject;
-		MinuteHand = transform.Find("MinuteHand").gameObject;
-		SecondHand = transform.Find("SecondHand").gameObject;
+		// Find returns null for a missing child; the hand is then left null for the check below.
+		HourHand = transform.Find("HourHand")?.gameObject;
+		MinuteHand = transform.Find("MinuteHand")?.gameObject;
+		SecondHand = transform.Find("SecondHand")?.gameObject;
 
 		//  Error checking. If any hands from the models are missing or incorrect name, then
 		// the script will not run or move the clock`s hands

@@ -53,6 +53,7 @@ public class ScheduleButton : MonoBehaviour {
 			SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.SELECT, 0.7f);
 			schedule.SelectSchedule(gameObject);
 		} else {
+			longtapFlg = false;
 			return;
 		}
 		longtapFlg = false;

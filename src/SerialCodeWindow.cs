@@ -61,7 +61,7 @@ public class SerialCodeWindow : MonoBehaviour {
 
 		if (string.IsNullOrEmpty(www.error)) {
 			if (www.text != null && www.text.Trim() != string.Empty) {
-				serialCodeArray = www.text.Split('\n');
+				serialCodeArray = www.text.Trim().Split('\n');
 			}
 		}
 	}

@@ -58,14 +58,21 @@ public class MonthTests : GameTest
 
 		// 勉強, 勉強, お手伝い, 休息: the result of each week as ScheduleChara shows it
 		ScheduleChara chara = PlanMonth("0", "0", "2", "3");
+		// a short tap on a row while the month runs opens no detail
+		ScheduleButton study = GameObject.Find(BUTTONS + "0").GetComponent<ScheduleButton>();
+		study.ButtonDown();
+		study.ButtonUp();
+		bool detailShown = false;
 		List<ScheduleChara.CHARA_ACTION> results = new List<ScheduleChara.CHARA_ACTION>();
 		ScheduleChara.CHARA_ACTION last = chara.action;
 		Assert.True(EngineHost.RunUntil(() => {
+			detailShown |= GameObject.Find(Constant.GO_SCHEDULE_DETAIL_WINDOW) != null;
 			if (chara.action != last && chara.action > ScheduleChara.CHARA_ACTION.WALK) results.Add(chara.action);
 			last = chara.action;
 			return GameObject.Find("ScheduleWindow") == null;
 		}, 15f), string.Join("\n", EngineHost.Logs.Select(l => l.type + ": " + l.message)));
 		Assert.Equal(ScheduleChara.CHARA_ACTION.SLEEP, results[3]);
+		Assert.False(detailShown);
 		Func<int, int> times = w => results[w] == ScheduleChara.CHARA_ACTION.GREAT ? 10 : results[w] == ScheduleChara.CHARA_ACTION.SUCCESS ? 5 : 0;
 		EngineHost.RunSeconds(1.5f);
 

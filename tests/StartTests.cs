@@ -65,10 +65,9 @@ public class StartTests : GameTest
 		AssertNoErrors();
 	}
 
-	[Fact]
-	public void FileWhoseHashNeverMatchesShowsTheDownloadErrorAfterThreeTries()
+	// A copy of the server's files, some of them edited, served in the server's place.
+	StaticFileServer ServeCopyWith(params (string fileName, System.Func<string, string> edit)[] edits)
 	{
-		// A copy of the server whose download list names another hash.
 		string root = Path.Combine(dataDir, "server");
 		string source = Path.Combine(HostPlayer.RepoRoot(), "stubs", "server");
 		foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories)) {
@@ -76,10 +75,20 @@ public class StartTests : GameTest
 			Directory.CreateDirectory(Path.GetDirectoryName(target));
 			File.Copy(file, target);
 		}
-		string list = Directory.GetFiles(root, "download_zip_info.txt", SearchOption.AllDirectories)[0];
-		File.WriteAllText(list, "download.zip,00000000000000000000000000000000");
-		StaticFileServer badServer = StaticFileServer.Start(root, 0);
-		System.Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + badServer.Port);
+		foreach (var (fileName, edit) in edits) {
+			string edited = Directory.GetFiles(root, fileName, SearchOption.AllDirectories)[0];
+			File.WriteAllText(edited, edit(File.ReadAllText(edited)));
+		}
+		StaticFileServer copy = StaticFileServer.Start(root, 0);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + copy.Port);
+		return copy;
+	}
+
+	[Fact]
+	public void FileWhoseHashNeverMatchesShowsTheDownloadErrorAfterThreeTries()
+	{
+		// the download list names another hash
+		StaticFileServer badServer = ServeCopyWith(("download_zip_info.txt", text => "download.zip,00000000000000000000000000000000"));
 		try {
 			HostPlayer.Boot();
 			Assert.Null(HostPlayer.TapStart());
@@ -89,6 +98,22 @@ public class StartTests : GameTest
 			Assert.Equal("Loading", HostPlayer.Scene);
 		} finally {
 			badServer.Stop();
+		}
+	}
+
+	[Fact]
+	public void ServerTextsEndingInALineBreakStillDownload()
+	{
+		// the download folder's address ends in a newline, the download list in CRLF
+		StaticFileServer copy = ServeCopyWith(("android_download_server.txt", text => text + "\n"),
+			("download_zip_info.txt", text => text + "\r\n"));
+		try {
+			HostPlayer.Boot();
+			Assert.Null(HostPlayer.PlayToMain("Hanako"));
+			Assert.True(File.Exists(Path.Combine(dataDir, "download", Constant.CHARACTOR_VOICE_NAME[0])));
+			AssertNoErrors();
+		} finally {
+			copy.Stop();
 		}
 	}
 

@@ -88,6 +88,9 @@ public class StoryEventTests : GameTest
 		EngineHost.Step();
 		Assert.Equal("【1000G】\r\nをプレゼントします。\r\nよろしいですか？", Ui.TextOf("PresentAlert(Clone)/Text"));
 		Assert.True(Ui.Click("PresentAlert(Clone)/OKButton"));
+		// a second tap before the popup closes gives nothing more
+		EngineHost.Step();
+		Assert.True(Ui.Click("PresentAlert(Clone)/OKButton"));
 		EngineHost.RunSeconds(0.5f);
 		Assert.Null(GameObject.Find("BirthEvent"));
 		Assert.Null(GameObject.Find("PresentAlert(Clone)"));

@@ -83,5 +83,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.owner == (object)this && i.name == methodName); }
+		public bool IsInvoking(string methodName) { return EngineHost.s_Invokes.Exists(i => i.owner == (object)this && i.name == methodName); }
 	}
 }
