@@ -74,7 +74,7 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 	// タッチエリアをタップしたら呼ばれる
 	public void PushMsgBox() {
 		// タイプライター中なら最後まで表示して、矢印を表示する。
-		if (typewriteFlg == true && i <= allText.Length) {
+		if (typewriteFlg == true) {
 			// The next tick shows the full text, so a tap finishes typing within one stringTime
 			// interval rather than instantly.
 			i = allText.Length;
