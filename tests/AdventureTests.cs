@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job D1: an adventure from the main screen's button, through the card stages, to the result
+/// An adventure from the main screen's button, through the card stages, to the result
 /// window and the save; the cool-down after it, and its reset by the reward movie.
 /// </summary>
 public class AdventureTests : GameTest

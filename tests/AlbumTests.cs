@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs I1-I4: the album from the main screen's album button, with a save holding two past
+/// The album from the main screen's album button, with a save holding two past
 /// daughters (endings 2 and 3), an unlocked stage, and found items.
 /// </summary>
 public class AlbumTests : GameTest

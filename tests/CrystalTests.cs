@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The crystals, run from the main screen's crystal button (F1-F6).</summary>
+/// <summary>The crystals, run from the main screen's crystal button.</summary>
 public class CrystalTests : GameTest
 {
 	GameData gd;

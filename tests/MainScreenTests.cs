@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main screen's extras (jobs G1-G7).</summary>
+/// <summary>The main screen's extras.</summary>
 public class MainScreenTests : GameTest
 {
 
@@ -47,7 +47,7 @@ public class MainScreenTests : GameTest
 		return Data();
 	}
 
-	// ---- G1 login bonus ----
+	// ---- login bonus ----
 
 	[Fact]
 	public void LoginBonusStampsTheDayPaysAndClosesToTheMainScreen()
@@ -118,7 +118,7 @@ public class MainScreenTests : GameTest
 		AssertNoErrors();
 	}
 
-	// ---- G2 notice board ----
+	// ---- notice board ----
 
 	[Fact]
 	public void NoticeBoardMarksANewNoticeAndShowsIt()
@@ -174,7 +174,7 @@ public class MainScreenTests : GameTest
 		AssertNoErrors();
 	}
 
-	// ---- G3 tapping the daughter ----
+	// ---- tapping the daughter ----
 
 	// Taps there until her heart moves and, with voice, she is heard (an idle reaction of hers refuses
 	// a tap, which is then tried again; max taps at most); returns the heart's change at each tap.
@@ -216,7 +216,7 @@ public class MainScreenTests : GameTest
 		Assert.Equal(hart, Saved().activeGirl.hart);
 	}
 
-	// ---- G4 tutorial ----
+	// ---- tutorial ----
 
 	[Fact]
 	public void TutorialTellsTheFirstPlayThenTheAdventureAndEnds()
@@ -256,7 +256,7 @@ public class MainScreenTests : GameTest
 		Assert.False(Saved().saveData.tutoFlg_adv);
 	}
 
-	// ---- G5 review prompt ----
+	// ---- review prompt ----
 
 	[Fact]
 	public void ReviewPromptFromAge14UntilTheDaughterIsReviewed()
@@ -292,7 +292,7 @@ public class MainScreenTests : GameTest
 		Assert.True(Saved().systemData.GetReviewFlg());
 	}
 
-	// ---- G6 clock ----
+	// ---- clock ----
 
 	[Fact]
 	public void ClockHandsShowTheTime()
@@ -311,7 +311,7 @@ public class MainScreenTests : GameTest
 		AssertNoErrors();
 	}
 
-	// ---- G7 ads and the reward portal ----
+	// ---- ads and the reward portal ----
 
 	[Fact]
 	public void AdsFollowTheServersChoiceAndTheFirstInterstitialComesAfterAMonth()

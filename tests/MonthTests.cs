@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The month (B1, C1): the schedule window, the month's event, the month going on.</summary>
+/// <summary>The month: the schedule window, the month's event, the month going on.</summary>
 public class MonthTests : GameTest
 {
 	const string BUTTONS = "ScheduleWindow/scroll/scrollBase/";

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// H1-H5: the option window's sound switches and links, serial codes, the cloud backup and the
+/// The option window's sound switches and links, serial codes, the cloud backup and the
 /// title's restore, and a new daughter from the options.
 /// </summary>
 public class OptionTests : GameTest

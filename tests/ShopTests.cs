@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The shop (buy, sell) and the bag (use, equip), run from the main screen's menu buttons (E1-E3).</summary>
+/// <summary>The shop (buy, sell) and the bag (use, equip), run from the main screen's menu buttons.</summary>
 public class ShopTests : GameTest
 {
 	GameData gd;

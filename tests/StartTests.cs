@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>From the title to the main screen (jobs A1-A6).</summary>
+/// <summary>From the title to the main screen.</summary>
 public class StartTests : GameTest
 {
 	[Fact]

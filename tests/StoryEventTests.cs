@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The story events (C2-C5): the birthday present, the tournament, the dance, the pre-ending and the ending.</summary>
+/// <summary>The story events: the birthday present, the tournament, the dance, the pre-ending and the ending.</summary>
 public class StoryEventTests : GameTest
 {
 	const string BUTTONS = "ScheduleWindow/scroll/scrollBase/";

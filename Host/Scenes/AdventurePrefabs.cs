@@ -1,4 +1,4 @@
-// The adventure's prefabs (job D1): the adventure window (UIManager.AdventureSet, AdventureManager), the
+// The adventure's prefabs: the adventure window (UIManager.AdventureSet, AdventureManager), the
 // AdventureProc prefab with everything it deals and shows (cards, battle set, monster, chest, the girl's
 // mini characters, messages, effects, the result window), and the reward movie button and window that
 // reset the adventure's wait (UIManager.advRewardButtonPref/advRewardWindowPref -> RewardMovieManager).

@@ -1,4 +1,4 @@
-// The crystal prefabs (jobs F1-F6): the crystal menu (UIManager.KakinSelectSet, KakinSelectWindow) with its
+// The crystal prefabs: the crystal menu (UIManager.KakinSelectSet, KakinSelectWindow) with its
 // crystal item shop (KakinShopManager, KakinShopSet, KakinShopAlert, KoukokuRestartWindow), the reform and
 // clothes windows, the crystal shop (CrystalShop: the Unity IAP products, the daily reward movie with its
 // CrystalRewardWindow, the Tapjoy offer wall), and the gold reward movie's button and window

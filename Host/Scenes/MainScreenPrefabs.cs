@@ -1,4 +1,4 @@
-// The main screen's extras (jobs G1-G7) that GameMainScene does not build itself: the review window
+// The main screen's extras that GameMainScene does not build itself: the review window
 // (UIManager.reviewWindowPref, ReviewWindow) and the interstitial objects of the i-mobile and nend
 // networks, which remove themselves (InterstatialManager) once the ads are bought off.
 using UnityEngine;
