@@ -52,7 +52,7 @@ public class AdventureManager : MonoBehaviour {
 		for (int i = 0; i < partys.Count; i++) {
 			SaveAdvPartyData.PartyData party = partys[i] as SaveAdvPartyData.PartyData;
 
-			GameObject btn = Instantiate(partyButtonPref, partyListBase, false) as GameObject;
+			GameObject btn = Instantiate(partyButtonPref, partyListBase, false);
 			btn.name = "party_" + i.ToString();
 			btn.transform.localPosition = new Vector2(0, -PARTY_BUTTON_HEIGHT * i);
 			btn.transform.Find("partyName").GetComponent<Text>().text = party.partyDetail.name;
@@ -109,7 +109,7 @@ public class AdventureManager : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("UI").GetComponent<UIManager>().SetAdvDiable();
 
 		// 冒険実行画面（Awakeで activeParty を読み、このウィンドウを消す）
-		GameObject proc = Instantiate(advProcPref) as GameObject;
+		GameObject proc = Instantiate(advProcPref);
 		proc.GetComponent<AdventureProc>().NextStep();
 	}
 

@@ -89,7 +89,7 @@ public class AlbumEndingSet : MonoBehaviour {
 		// ---- [ ボタンを作る ] ---- //
 		// ベース画像の増減だけする。
 		if (page == 0 || page == 4 || page == 5 || page == 7) {
-			GameObject btnRet = Instantiate(albEndingButon, GameObject.Find ("endingBtnBase").transform, false) as GameObject;
+			GameObject btnRet = Instantiate(albEndingButon, GameObject.Find ("endingBtnBase").transform, false);
 			btnRet.transform.localPosition = POSITION_BUTTON_ONE;
 			int wkTarget = 0;
 			switch (page) {
@@ -116,7 +116,7 @@ public class AlbumEndingSet : MonoBehaviour {
 			}
 		} else {
 			for (int i = 0; i < 5; i++) {
-				GameObject btnRet = Instantiate(albEndingButon, GameObject.Find ("endingBtnBase").transform, false) as GameObject;
+				GameObject btnRet = Instantiate(albEndingButon, GameObject.Find ("endingBtnBase").transform, false);
 				btnRet.transform.localPosition = POSITION_BUTTON_FIVE [i];
 				int wkTarget = 0;
 				// Page 6 holds endings 18 to 22. Pages 1 to 3 hold five in a row, so page 1 holds
@@ -146,7 +146,7 @@ public class AlbumEndingSet : MonoBehaviour {
 	/// taking an int.
 	/// </summary>
 	public void SelectEndingButton(int endingNo) {
-		GameObject endingDetailRet = Instantiate(endingDetailWindow) as GameObject;
+		GameObject endingDetailRet = Instantiate(endingDetailWindow);
 		endingDetailRet.SendMessage ("SetEnding", endingNo);
 	}
 }

@@ -188,7 +188,7 @@ public class AlbumHistorySet : MonoBehaviour {
 			wkStep = tmpData.step;
 
 			// 履歴リストの当該1行目のオブジェクトを作る。
-			GameObject rowRet = Instantiate(historyPlacePiece) as GameObject;
+			GameObject rowRet = Instantiate(historyPlacePiece);
 			// The four-digit zero-based index in the name is what MakeTargetList looks up, so the
 			// two formats must match.
 			rowRet.name = "historyList_" + wkPageNo.ToString("0000");
@@ -248,35 +248,35 @@ public class AlbumHistorySet : MonoBehaviour {
 		charaNameToEnding = wkData.name;
 		charaEndingNo = wkData.ending;
 		// 背景パネルを貼る。
-		GameObject baseRet = Instantiate(musumePlacePiece, musumePlace.transform, false) as GameObject;
+		GameObject baseRet = Instantiate(musumePlacePiece, musumePlace.transform, false);
 		baseRet.GetComponent<Image>().sprite = Resources.Load<Sprite> (
 			Constant.ALBUM_STAGE_FILE + 0
 		);
 		// ---- [ 立ち絵の段階に応じて、立ち絵を表示。 ] ---- //
 		// 誕生。
 		if (wkData.stage_1 != 0) {
-			GameObject stage1Ret = Instantiate(musumePlacePiece, musumePlace.transform, false) as GameObject;
+			GameObject stage1Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage1Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
 				Constant.ALBUM_STAGE_FILE + tmpStage1
 			);
 		}
 		// 成長1。
 		if (wkData.stage_2 != 0) {
-			GameObject stage2Ret = Instantiate(musumePlacePiece, musumePlace.transform, false) as GameObject;
+			GameObject stage2Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage2Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
 				Constant.ALBUM_STAGE_FILE + (5 + tmpStage2)
 			);
 		}
 		// 成長2。
 		if (wkData.stage_3 != 0) {
-			GameObject stage3Ret = Instantiate(musumePlacePiece, musumePlace.transform, false) as GameObject;
+			GameObject stage3Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage3Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
 				Constant.ALBUM_STAGE_FILE + (10 + tmpStage3)
 			);
 		}
 		// エンディングをだせるなら出す。
 		if (wkData.ending != 0 && wkData.ending != 99) {
-			GameObject endingRet = Instantiate(musumeEndingPiece, endingPlace.transform, false) as GameObject;
+			GameObject endingRet = Instantiate(musumeEndingPiece, endingPlace.transform, false);
 			endingRet.GetComponent<Image>().sprite = Resources.Load<Sprite> (
 				Constant.ALBUM_ENDING_FILE + wkData.ending
 			);
@@ -311,12 +311,12 @@ public class AlbumHistorySet : MonoBehaviour {
 
 	// ---- [ ステータス表示 ] ----//
 	public void SelectOpenStatusWindow() {
-		GameObject statusWindowRet = Instantiate(statusWindowPref) as GameObject;
+		GameObject statusWindowRet = Instantiate(statusWindowPref);
 	}
 
 	// ---- [ エンディングのリプレイ ] ---- //
 	public void StartEndingReplay() {
-		GameObject replayRet = Instantiate (endingReviewPref) as GameObject;
+		GameObject replayRet = Instantiate (endingReviewPref);
 		replayRet.GetComponent<AlbumEndingReplay> ().ReplayEnding (charaEndingNo, charaNameToEnding);
 	}
 }

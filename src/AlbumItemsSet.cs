@@ -91,7 +91,7 @@ public class AlbumItemsSet : MonoBehaviour {
 		for (int i = (page*ITEMS_IN_PAGE); i < (page*ITEMS_IN_PAGE) + ITEMS_IN_PAGE; i++) {
 			// The last page can be partly filled, and slots past the end of the list are skipped.
 			if (i < itemData.sheets [0].list.Count) {
-				GameObject btnRet = Instantiate(albItemButon, GameObject.Find ("itemBtnBase").transform, false) as GameObject;
+				GameObject btnRet = Instantiate(albItemButon, GameObject.Find ("itemBtnBase").transform, false);
 				btnRet.name = "btnItem_" + (i+1);
 				// ロックを外してるか、いないかでイラストを出す。
 				if (gameData.itemCompAry [i]) {
@@ -107,7 +107,7 @@ public class AlbumItemsSet : MonoBehaviour {
 	}
 
 	public void SelectItemButton(int itemCd) {
-		GameObject itemDetailRet = Instantiate(itemDetailWindow) as GameObject;
+		GameObject itemDetailRet = Instantiate(itemDetailWindow);
 		ItemData.Param tmpItemDetail = null;
 		// tmpItemDetail stays null when no item has this code, and null is then passed to SetItem.
 		for (int i = 0; i < itemData.sheets [0].list.Count; i++) {

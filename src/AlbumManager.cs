@@ -71,10 +71,10 @@ public class AlbumManager : MonoBehaviour {
 
 	private void MakeAlbumSets() {
 		// ステージの各ページを生成。
-		stageSet = Instantiate(stageSetPref) as GameObject;
-		endingSet = Instantiate(endingSetPref) as GameObject;
-		itemsSet =  Instantiate(itemsSetPref) as GameObject;
-		historySet = Instantiate(historySetPref) as GameObject;
+		stageSet = Instantiate(stageSetPref);
+		endingSet = Instantiate(endingSetPref);
+		itemsSet =  Instantiate(itemsSetPref);
+		historySet = Instantiate(historySetPref);
 	}
 
 	public void SelectWindowStage() {

@@ -175,7 +175,7 @@ public class EventController : MonoBehaviour
         if (endingList.Count != 0)
         {
 
-            GameObject preEventSet = Instantiate(preEndingEventSet) as GameObject;
+            GameObject preEventSet = Instantiate(preEndingEventSet);
             
             preEventSet.SendMessage("CreatePreEventList", endingList);
 
@@ -269,7 +269,7 @@ public class EventController : MonoBehaviour
 	{
 		
 		//イベント毎にタグを変更してメソッドを呼べるようにする。
-		GameObject eventSetObj = Instantiate(eventSet, GameObject.Find("ui_front_place").transform, false) as GameObject;
+		GameObject eventSetObj = Instantiate(eventSet, GameObject.Find("ui_front_place").transform, false);
 
         eventSetObj.name = "EventWindow";
         eventManager = eventSetObj.GetComponent<EventManager>();

@@ -72,7 +72,7 @@ public class EventManager : MonoBehaviour {
 	public void EventProcess() {
 		if (!IsNone(eventParam.prefab)) {
 			GameObject prefab = Resources.Load<GameObject>(eventParam.prefab);
-			GameObject obj = Instantiate(prefab, transform.parent, false) as GameObject;
+			GameObject obj = Instantiate(prefab, transform.parent, false);
 			if (obj.GetComponent<EventBirthManager>() != null) {
 				// 誕生日はウィンドウの上に出す（PresentAlertもこのウィンドウに付く）
 				obj.transform.SetParent(transform, false);
@@ -81,7 +81,7 @@ public class EventManager : MonoBehaviour {
 				gameObject.SetActive(false);
 			}
 		} else if (!IsNone(eventParam.choices)) {
-			GameObject choices = Instantiate(choicesPref, transform, false) as GameObject;
+			GameObject choices = Instantiate(choicesPref, transform, false);
 			choices.GetComponent<EventChoices>().SetChoicesData(eventParam);
 		} else {
 			ChoiseResult(0);

@@ -127,12 +127,12 @@ public class GameManager : MonoBehaviour
         //チュートリアル起動
         if (gameData.saveData.firstFlg)
         {
-            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false) as GameObject;
+            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false);
             tutorialObj.name = "TutorialSet";
         }
         else if (!gameData.saveData.firstFlg && gameData.saveData.tutoFlg_adv)
         {
-            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false) as GameObject;
+            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false);
             tutorialObj.name = "TutorialSet";
 
             // A save with the adventure tutorial pending resumes it at story step 12.
@@ -286,7 +286,7 @@ public class GameManager : MonoBehaviour
         {
             Destroy(GameObject.Find("Set_UI").transform.Find("TutorialSet").gameObject);
 
-            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false) as GameObject;
+            GameObject tutorialObj = Instantiate(tutorialSet, GameObject.Find("Set_UI").transform, false);
             tutorialObj.name = "TutorialSet";
 
             tutorialObj.GetComponent<TutorialManager>().SetTutorialStoryCount(12);
@@ -443,7 +443,7 @@ public class GameManager : MonoBehaviour
         if (gData.age == 21 && (preMonth) == gameData.month)
         {
 
-            GameObject infoObj = Instantiate(endingBeforeMonth) as GameObject;
+            GameObject infoObj = Instantiate(endingBeforeMonth);
             infoObj.transform.SetParent(GameObject.Find("ui_popup_place").transform, false);
 
 
@@ -598,7 +598,7 @@ public class GameManager : MonoBehaviour
     public void ShowToast(string message)
     {
 
-        GameObject toastObj = Instantiate(toast) as GameObject;
+        GameObject toastObj = Instantiate(toast);
         toastObj.SendMessage("SetMessage", message);
     }
 

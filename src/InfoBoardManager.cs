@@ -123,7 +123,7 @@ public class InfoBoardManager : MonoBehaviour
 	public void SelectInfoButton()
 	{
 		// お知らせウィンドウ生成
-        GameObject tran = (GameObject)Instantiate (infoBoardPref);
+        GameObject tran = Instantiate (infoBoardPref);
         
         //到着オブジェクトを非表示に
         NonActiveInfoButton();

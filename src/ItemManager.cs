@@ -87,9 +87,9 @@ public class ItemManager : MonoBehaviour {
 
 		GameObject alert = null;
 		if (itemData.itemDetail.item_type == 0) {
-			alert = Instantiate (equipAlert) as GameObject;
+			alert = Instantiate (equipAlert);
 		} else if (itemData.itemDetail.item_type == 1) {
-			alert = Instantiate (useAlert) as GameObject;
+			alert = Instantiate (useAlert);
 		} else {
 			// Presents (item_type 2) are only given at the birthday event.
 			return;
@@ -188,7 +188,7 @@ public class ItemManager : MonoBehaviour {
 
 	// シートを作って持ち物を並べる。装備シートは装備品（item_type 0）だけ。
 	GameObject MakeSheet (GameObject sheetPref, bool equipOnly) {
-		GameObject sheet = Instantiate (sheetPref, baseTrans, false) as GameObject;
+		GameObject sheet = Instantiate (sheetPref, baseTrans, false);
 		sheet.SetActive (false);
 
 		// 項目のベース
@@ -202,7 +202,7 @@ public class ItemManager : MonoBehaviour {
 			GameObject itemListObj = null;
 
 			if (item.itemDetail.item_type == 0) {
-				itemListObj = Instantiate (itemList, scrollBase, false) as GameObject;
+				itemListObj = Instantiate (itemList, scrollBase, false);
 				itemListObj.transform.Find ("str_num").GetComponent<Text> ().text = item.itemDetail.up_str.ToString ();
 				itemListObj.transform.Find ("int_num").GetComponent<Text> ().text = item.itemDetail.up_int.ToString ();
 				itemListObj.transform.Find ("dex_num").GetComponent<Text> ().text = item.itemDetail.up_dex.ToString ();
@@ -211,7 +211,7 @@ public class ItemManager : MonoBehaviour {
 				//装備中の場合は「E」を表示させる
 				itemListObj.transform.Find ("equiped").GetComponent<Image> ().enabled = item.equiped;
 			} else {
-				itemListObj = Instantiate (itemOtherList, scrollBase, false) as GameObject;
+				itemListObj = Instantiate (itemOtherList, scrollBase, false);
 				itemListObj.transform.Find ("description").GetComponent<Text> ().text = item.itemDetail.description;
 			}
 			itemListObj.transform.Find ("icon").GetComponent<Image> ().sprite = Resources.Load<Sprite> (Constant.ICON_ITEM_DIR + item.itemDetail.icon);

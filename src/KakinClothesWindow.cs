@@ -77,7 +77,7 @@ public class KakinClothesWindow : MonoBehaviour
 
 		if (gameData.crystal < Constant.KAKIN_CLOTHES_PRICE)
 		{
-			GameObject alertSet = (GameObject)Instantiate(shortageAlert);
+			GameObject alertSet = Instantiate(shortageAlert);
 			alertSet.GetComponent<KakinShopAlert>().text.text = "クリスタルの原石が足りません";
 			return;
 		}

@@ -76,7 +76,7 @@ public class KakinReformWindow : MonoBehaviour
 
 		if (gameData.crystal < Constant.KAKIN_REFORM_PRICE)
 		{
-			GameObject alertSet = (GameObject)Instantiate(shortageAlert);
+			GameObject alertSet = Instantiate(shortageAlert);
 			alertSet.GetComponent<KakinShopAlert>().text.text = "クリスタルの原石が足りません";
 			return;
 		}

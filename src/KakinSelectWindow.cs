@@ -38,7 +38,7 @@ public class KakinSelectWindow : MonoBehaviour
         // behind it.
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            GameObject kakinNet = (GameObject)Instantiate(networkOutSet);
+            GameObject kakinNet = Instantiate(networkOutSet);
         }
 
         // The clothes shop is greyed out and its button disabled until clothesFlg is set. Both the
@@ -61,12 +61,12 @@ public class KakinSelectWindow : MonoBehaviour
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
         // The crystal shop prefab is instantiated without a parent, so it is expected to position
         // itself.
-        GameObject kakinSet = (GameObject)Instantiate(crystalShopWindowPref);
+        GameObject kakinSet = Instantiate(crystalShopWindowPref);
     }
     public void OpenKakinShopWindow()
     {
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
-        GameObject kakinWindow = (GameObject)Instantiate(kakinShopWindowPref);
+        GameObject kakinWindow = Instantiate(kakinShopWindowPref);
         // The window is attached with worldPositionStays false so that the localPosition set next
         // is relative to ui_window_place.
         kakinWindow.transform.SetParent(GameObject.Find("ui_window_place").transform, false);
@@ -93,7 +93,7 @@ public class KakinSelectWindow : MonoBehaviour
     public void OpenKakinReformWindow()
     {
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
-        GameObject reformWindow = (GameObject)Instantiate(reformWindowPref);
+        GameObject reformWindow = Instantiate(reformWindowPref);
         // This uses the same slide-in layout as OpenKakinShopWindow: hub to -448, new window from
         // 448 to 0.
         reformWindow.transform.SetParent(GameObject.Find("ui_window_place").transform, false);
@@ -117,7 +117,7 @@ public class KakinSelectWindow : MonoBehaviour
     public void OpenKakinClothesWindow()
     {
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
-        GameObject clothesWindow = (GameObject)Instantiate(clothesWindowPref);
+        GameObject clothesWindow = Instantiate(clothesWindowPref);
         // This uses the same slide-in layout as OpenKakinShopWindow: hub to -448, new window from
         // 448 to 0.
         clothesWindow.transform.SetParent(GameObject.Find("ui_window_place").transform, false);

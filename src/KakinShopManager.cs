@@ -37,7 +37,7 @@ public class KakinShopManager : MonoBehaviour
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            GameObject kakinNet = (GameObject)Instantiate(networkOutSet);
+            GameObject kakinNet = Instantiate(networkOutSet);
         }
 
     }
@@ -55,14 +55,14 @@ public class KakinShopManager : MonoBehaviour
         // message.
         if (gameData.crystal < itemData.itemDetail.crystal_price)
         {
-            GameObject alertSet = (GameObject)Instantiate(shortageAlert);
+            GameObject alertSet = Instantiate(shortageAlert);
             alertSet.GetComponent<KakinShopAlert>().text.text = "クリスタルの原石が足りません";
             return;
         }
 
         if (!itemController.IsItemMax())
         {
-            GameObject alertSet = (GameObject)Instantiate(shortageAlert);
+            GameObject alertSet = Instantiate(shortageAlert);
             alertSet.GetComponent<KakinShopAlert>().text.text = "アイテムが一杯です。";
             return;
         }
@@ -70,7 +70,7 @@ public class KakinShopManager : MonoBehaviour
 
 
         //購入確認ウィンドウ表示
-        GameObject buyAlertSet = (GameObject)Instantiate(buyAlert);
+        GameObject buyAlertSet = Instantiate(buyAlert);
         buyAlertSet.GetComponent<KakinShopAlert>().SetBuyItemMsg(itemData);
 
     }
@@ -113,7 +113,7 @@ public class KakinShopManager : MonoBehaviour
         if (itemData.itemDetail.item_cd == 999)
         {
             // After ad removal, a restart notice is shown and every menu window is closed.
-            GameObject reWindow = (GameObject)Instantiate(koukokuRestartWindow);
+            GameObject reWindow = Instantiate(koukokuRestartWindow);
             //ウィンドウをすべて閉じる
             GameObject.FindGameObjectWithTag("UI").SendMessage("Click_Menu8");
         }

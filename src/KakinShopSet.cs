@@ -86,12 +86,12 @@ public class KakinShopSet : MonoBehaviour {
             //アイテムタイプによって
             if ((shopItem[i] as SaveData.MyItemData).itemDetail.item_type == 0)
             {
-                itemSet = (GameObject)Instantiate(equipItemList);
+                itemSet = Instantiate(equipItemList);
                 ViewEquipItemData(itemSet, shopItem[i] as SaveData.MyItemData);
             }
             else
             {
-                itemSet = (GameObject)Instantiate(othreItemList);
+                itemSet = Instantiate(othreItemList);
                 ViewOthreItemData(itemSet, shopItem[i] as SaveData.MyItemData);
             }
    

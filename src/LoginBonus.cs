@@ -182,7 +182,7 @@ public class LoginBonus : MonoBehaviour {
 
     private void OpenTodayBoard()
     {
-        GameObject todaySet = (GameObject)Instantiate(todayBonusWindowPref);
+        GameObject todaySet = Instantiate(todayBonusWindowPref);
         todaySet.GetComponent<LoginBonusFront>().SetToDayBonus(activeBonusNo - 1);
     }
 

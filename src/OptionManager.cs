@@ -142,7 +142,7 @@ public class OptionManager : MonoBehaviour {
             GoogleAnalytics.instance.LogScreen("OptionSerial");
         }
 
-        GameObject serialWindow = (GameObject)Instantiate(serialWindowPref);
+        GameObject serialWindow = Instantiate(serialWindowPref);
     }
     //リセットボタン
     public void TapReset()
@@ -154,7 +154,7 @@ public class OptionManager : MonoBehaviour {
             GoogleAnalytics.instance.LogScreen("OptionReset");
         }
 
-        GameObject resetWindow = (GameObject)Instantiate(resetWindowPref);
+        GameObject resetWindow = Instantiate(resetWindowPref);
     }
 
 
@@ -169,13 +169,13 @@ public class OptionManager : MonoBehaviour {
         }
         // This is the only window here created as a child of the option window, so it is destroyed
         // along with it.
-        GameObject TransferWindow = (GameObject)Instantiate(transferWindowPref, transform, false);
+        GameObject TransferWindow = Instantiate(transferWindowPref, transform, false);
     }
 
     //リセット確認画面
     public void ViewSecondAlert()
     {
-        GameObject window = (GameObject)Instantiate(resetWindow2Pref);
+        GameObject window = Instantiate(resetWindow2Pref);
         // Stage 1 is passed through SendMessage to the second reset confirmation.
         window.SendMessage("SetAlertStage", 1);
     }

@@ -40,7 +40,7 @@ public class PreEventManager : MonoBehaviour {
 		for (int i = 0; i < preEventArray.Count; i++) {
 
 
-			GameObject preEventSet = Instantiate(preEventList) as GameObject;
+			GameObject preEventSet = Instantiate(preEventList);
 
 			preEventSet.transform.SetParent(scrollBase.transform, false);
 
@@ -48,7 +48,7 @@ public class PreEventManager : MonoBehaviour {
 
 		}
 
-		GameObject preEventSetNon = Instantiate(preEventList) as GameObject;
+		GameObject preEventSetNon = Instantiate(preEventList);
 		preEventSetNon.transform.SetParent(scrollBase.transform, false);
 		preEventSetNon.SendMessage("NotSelectList");
 
@@ -62,7 +62,7 @@ public class PreEventManager : MonoBehaviour {
 			
 		eventparam = param;
 
-			GameObject preEventAlert = Instantiate(preEventgAlert) as GameObject;
+			GameObject preEventAlert = Instantiate(preEventgAlert);
 
 			preEventAlert.transform.SetParent(GameObject.Find("ui_popup_place").transform, false);
 
@@ -78,7 +78,7 @@ public class PreEventManager : MonoBehaviour {
 
 		eventparam = null;
 
-		GameObject preEventAlert = Instantiate(preEventgAlert) as GameObject;
+		GameObject preEventAlert = Instantiate(preEventgAlert);
 
 		preEventAlert.transform.SetParent(GameObject.Find("ui_popup_place").transform, false);
 

@@ -62,7 +62,7 @@ public class ScheduleManager : MonoBehaviour {
 			|| (stage == Constant.GROWTH_STAGE.STAGE2 && param.stage_flg_2)
 			|| (stage == Constant.GROWTH_STAGE.STAGE3 && param.stage_flg_3)) {
 				// ボタンの名前は scheduleList の番号
-				GameObject button = Instantiate(scheduleButtonPref, scrollBase.transform, false) as GameObject;
+				GameObject button = Instantiate(scheduleButtonPref, scrollBase.transform, false);
 				button.name = scheduleList.Count.ToString();
 				button.GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_SCHEDULE_DIR + param.icon);
 				button.transform.Find("Text").GetComponent<Text>().text = param.name;
@@ -99,7 +99,7 @@ public class ScheduleManager : MonoBehaviour {
 			return;
 		}
 
-		GameObject icon = Instantiate(calendarIconPref, calendarPlace[selectList.Count].transform, false) as GameObject;
+		GameObject icon = Instantiate(calendarIconPref, calendarPlace[selectList.Count].transform, false);
 		icon.GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_SCHEDULE_DIR + param.icon);
 		selectList.Add(param);
 	}
@@ -221,7 +221,7 @@ public class ScheduleManager : MonoBehaviour {
 	/// 長押しで詳細を出す
 	/// </summary>
 	public void ViewDetail (GameObject button) {
-		GameObject detail = Instantiate(scheduleDetailPref) as GameObject;
+		GameObject detail = Instantiate(scheduleDetailPref);
 		detail.GetComponent<ScheduleDetail>().InitDetail(GetParam(button));
 	}
 

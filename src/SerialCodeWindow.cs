@@ -94,7 +94,7 @@ public class SerialCodeWindow : MonoBehaviour {
 					if (int.Parse(split[1]) == 1)
 						gameData.money = gameData.money + int.Parse(split[2]);
 
-					GameObject obj = Instantiate(rewardWindowPref) as GameObject;
+					GameObject obj = Instantiate(rewardWindowPref);
 					string message = string.Format(split[3], split[2]);
 					obj.SendMessage("InitMessage", message.Replace("[改行]", "\n"));
 					gameData.Save();
@@ -108,7 +108,7 @@ public class SerialCodeWindow : MonoBehaviour {
 		}
 
 		if (false == serialFlg) {
-			GameObject obj = Instantiate(rewardWindowPref) as GameObject;
+			GameObject obj = Instantiate(rewardWindowPref);
 			obj.SendMessage("InitMessage", "\r\nそのシリアルコードは存在しません。");
 		}
 	}
@@ -117,7 +117,7 @@ public class SerialCodeWindow : MonoBehaviour {
 	/// 使用済シリアルの通知
 	/// </summary>
 	void AcquiredWindow () {
-			GameObject obj = Instantiate(rewardWindowPref) as GameObject;
+			GameObject obj = Instantiate(rewardWindowPref);
 			obj.SendMessage("InitMessage", "\r\nそのシリアルコードは使用済です。");
 	}
 

@@ -108,7 +108,7 @@ public class ShopBuySet : MonoBehaviour {
             GameObject itemListObj = null;
 
             if (itemDetail.itemDetail.item_type == 0) {
-                itemListObj = Instantiate(itemList) as GameObject;
+                itemListObj = Instantiate(itemList);
 
                 // The row carries its item so BuyItemProcess can read it back from the button's
                 // object.

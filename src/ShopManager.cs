@@ -145,13 +145,13 @@ public class ShopManager : MonoBehaviour {
     //バイシートの作成
     void MakeBuySheet () {
         // Each new sheet starts inactive and is shown only through FadeInSheet.
-        sheet_buy = Instantiate(buySet, baseTrans, false) as GameObject;
+        sheet_buy = Instantiate(buySet, baseTrans, false);
         sheet_buy.SetActive (false);
     }
 
     //売却シートの作成
     void MakeSellSheet () {
-        sheet_sell = Instantiate(sellSet, baseTrans, false) as GameObject;
+        sheet_sell = Instantiate(sellSet, baseTrans, false);
         sheet_sell.SetActive (false);
     }
 
@@ -225,20 +225,20 @@ public class ShopManager : MonoBehaviour {
 //------------------------------------------
         //お金が足りているかチェック
         if (gameData.money < buyItem.itemDetail.buying_price) {
-            GameObject shortMoney = Instantiate (shortageAlert, gameObject.transform, false) as GameObject;
+            GameObject shortMoney = Instantiate (shortageAlert, gameObject.transform, false);
             shortMoney.GetComponent<ShopAlert> ().text.text = "お金が足りません。";
             return;
         }
 
         //持ち物の空きがあるかチェック
         if(!itemController.IsItemMax()){
-            GameObject max = Instantiate (shortageAlert, gameObject.transform, false) as GameObject;
+            GameObject max = Instantiate (shortageAlert, gameObject.transform, false);
             max.GetComponent<ShopAlert> ().text.text = "カバンが一杯です。";
             return;
         }
 
         // Both checks passed; the buy popup gets the item and later calls BuyItem.
-        GameObject buyItemPopup = Instantiate (buyAlert) as GameObject;
+        GameObject buyItemPopup = Instantiate (buyAlert);
         buyItemPopup.SendMessage ("SetBuyItemMsg", buyItem);
     }
     // 売却作成プレハブ生成
@@ -249,13 +249,13 @@ public class ShopManager : MonoBehaviour {
 
 //      装備中のアイテムは処理のキャンセルする。
         if (itemData.equiped == true) {
-            GameObject equip = Instantiate (shortageAlert) as GameObject;
+            GameObject equip = Instantiate (shortageAlert);
             equip.transform.SetParent (gameObject.transform, false);
             equip.GetComponent<ShopAlert> ().text.text = "装備中のアイテムです。\r\n装備から外して売却してください。";
             return;
         }
 
-        GameObject sellItemPopup = Instantiate(sellAlert) as GameObject;
+        GameObject sellItemPopup = Instantiate(sellAlert);
         sellItemPopup.SendMessage("SetSellItemMsg", itemData);
     }
 

@@ -1138,11 +1138,11 @@ public class UIManager : MonoBehaviour
         // needs at least two entries.
         if (num < 0)
         {
-            hartEft = Instantiate(this.hartEffect[0]) as GameObject;
+            hartEft = Instantiate(this.hartEffect[0]);
         }
         else
         {
-            hartEft = Instantiate(this.hartEffect[1]) as GameObject;
+            hartEft = Instantiate(this.hartEffect[1]);
         }
 
         this.AddHart(num);
