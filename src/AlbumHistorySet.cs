@@ -231,14 +231,6 @@ public class AlbumHistorySet : MonoBehaviour {
 		// the current selection.
 		GirlsData wkData = activeHistoryGirl = (GirlsData)musumeDataArry [musumePage - 1];
 
-		// それぞれ現在の段階を見る。
-		int tmpStep = wkData.step;
-		int tmpStage1 = wkData.stage_1;
-		int tmpStage2 = wkData.stage_2;
-		int tmpStage3 = wkData.stage_3;
-		// エンディングでてる？
-		int tmpEnding = wkData.ending;
-
 		// 古いパネルを削除。
 		DestoryMusumePlace();
 
@@ -257,21 +249,21 @@ public class AlbumHistorySet : MonoBehaviour {
 		if (wkData.stage_1 != 0) {
 			GameObject stage1Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage1Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
-				Constant.ALBUM_STAGE_FILE + tmpStage1
+				Constant.ALBUM_STAGE_FILE + wkData.stage_1
 			);
 		}
 		// 成長1。
 		if (wkData.stage_2 != 0) {
 			GameObject stage2Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage2Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
-				Constant.ALBUM_STAGE_FILE + (5 + tmpStage2)
+				Constant.ALBUM_STAGE_FILE + (5 + wkData.stage_2)
 			);
 		}
 		// 成長2。
 		if (wkData.stage_3 != 0) {
 			GameObject stage3Ret = Instantiate(musumePlacePiece, musumePlace.transform, false);
 			stage3Ret.GetComponent<Image>().sprite = Resources.Load<Sprite> (
-				Constant.ALBUM_STAGE_FILE + (10 + tmpStage3)
+				Constant.ALBUM_STAGE_FILE + (10 + wkData.stage_3)
 			);
 		}
 		// エンディングをだせるなら出す。
@@ -311,7 +303,7 @@ public class AlbumHistorySet : MonoBehaviour {
 
 	// ---- [ ステータス表示 ] ----//
 	public void SelectOpenStatusWindow() {
-		GameObject statusWindowRet = Instantiate(statusWindowPref);
+		Instantiate(statusWindowPref);
 	}
 
 	// ---- [ エンディングのリプレイ ] ---- //

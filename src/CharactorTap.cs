@@ -623,12 +623,6 @@ public class CharactorTap : MonoBehaviour
             return;
         }
 
-        // メインアルバム
-        if (GameObject.Find(Constant.GO_MAIN_ALBUM_WINDOW))
-        {
-            return;
-        }
-
         // アイテム画面では鳴かない
         if (GameObject.Find(Constant.GO_MAIN_ITEM_WINDOW))
         {

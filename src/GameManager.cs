@@ -459,9 +459,6 @@ public class GameManager : MonoBehaviour
         // dextality, appeal, moral; ties go to the earlier stat.
         SaveData.GirlsData girl = gameData.activeGirl;
 
-        //現在のステップを取得
-        int nowStep = girl.step;
-
         //能力値確認
         int maxNum = girl.strength;
 

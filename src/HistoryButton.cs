@@ -18,7 +18,7 @@ public class HistoryButton : MonoBehaviour
         int charaNo = 0;
 
         // ボタン名取得
-        bool isSucceeded = int.TryParse(this.name.Replace("historyList_", string.Empty), out charaNo);
+        int.TryParse(this.name.Replace("historyList_", string.Empty), out charaNo);
 
         var btn = GameObject.Find(Constant.GO_ALBUM_HISTORY_WINDOW).GetComponent<AlbumHistorySet>();
 

@@ -25,8 +25,7 @@ public class InfoBoardManager : MonoBehaviour
 
 	public void CheckNewInfo()
 	{
-		string newInfoFileUrl = "";
-		newInfoFileUrl = "http://203.0.113.10:10080/pokega/normal/data_pokega/android_new_info.txt";
+		string newInfoFileUrl = "http://203.0.113.10:10080/pokega/normal/data_pokega/android_new_info.txt";
 		koukoku_description_file = "http://203.0.113.10:10080/pokega/normal/data_pokega/koukoku/android_koukoku_info.txt";
 		koukoku_url_file = "http://203.0.113.10:10080/pokega/normal/data_pokega/koukoku/android_koukoku_url.txt";
 
@@ -60,7 +59,6 @@ public class InfoBoardManager : MonoBehaviour
 				newInfoFlg = false;
 				yield break;
 			}else{
-				newInfoFlg = true;
 				// Splits on newline only, so a file with CRLF endings keeps a trailing carriage
 				// return on each line, including the version line.
 				newInfoStringArray = w.text.Split("\n"[0]);

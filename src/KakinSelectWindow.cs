@@ -38,7 +38,7 @@ public class KakinSelectWindow : MonoBehaviour
         // behind it.
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            GameObject kakinNet = Instantiate(networkOutSet);
+            Instantiate(networkOutSet);
         }
 
         // The clothes shop is greyed out and its button disabled until clothesFlg is set. Both the
@@ -61,7 +61,7 @@ public class KakinSelectWindow : MonoBehaviour
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
         // The crystal shop prefab is instantiated without a parent, so it is expected to position
         // itself.
-        GameObject kakinSet = Instantiate(crystalShopWindowPref);
+        Instantiate(crystalShopWindowPref);
     }
     public void OpenKakinShopWindow()
     {

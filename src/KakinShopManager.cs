@@ -37,7 +37,7 @@ public class KakinShopManager : MonoBehaviour
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            GameObject kakinNet = Instantiate(networkOutSet);
+            Instantiate(networkOutSet);
         }
 
     }
@@ -113,7 +113,7 @@ public class KakinShopManager : MonoBehaviour
         if (itemData.itemDetail.item_cd == 999)
         {
             // After ad removal, a restart notice is shown and every menu window is closed.
-            GameObject reWindow = Instantiate(koukokuRestartWindow);
+            Instantiate(koukokuRestartWindow);
             //ウィンドウをすべて閉じる
             GameObject.FindGameObjectWithTag("UI").SendMessage("Click_Menu8");
         }

@@ -142,7 +142,7 @@ public class OptionManager : MonoBehaviour {
             GoogleAnalytics.instance.LogScreen("OptionSerial");
         }
 
-        GameObject serialWindow = Instantiate(serialWindowPref);
+        Instantiate(serialWindowPref);
     }
     //リセットボタン
     public void TapReset()
@@ -154,7 +154,7 @@ public class OptionManager : MonoBehaviour {
             GoogleAnalytics.instance.LogScreen("OptionReset");
         }
 
-        GameObject resetWindow = Instantiate(resetWindowPref);
+        Instantiate(resetWindowPref);
     }
 
 
@@ -169,7 +169,7 @@ public class OptionManager : MonoBehaviour {
         }
         // This is the only window here created as a child of the option window, so it is destroyed
         // along with it.
-        GameObject TransferWindow = Instantiate(transferWindowPref, transform, false);
+        Instantiate(transferWindowPref, transform, false);
     }
 
     //リセット確認画面

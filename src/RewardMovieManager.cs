@@ -115,7 +115,6 @@ public class RewardMovieManager : MonoBehaviour
 	private void HandlerMoviewCompelete_Crystal(){
 		Screen.orientation = ScreenOrientation.Portrait;
 		GameObject.Find(Constant.GO_MAIN_CRYSTALSHOP).GetComponent<CrystalShop>().ShowCrystalRewardWindow();
-		Screen.orientation = ScreenOrientation.Portrait;
 	}
 
 	private enum REWARD_TYPE{ADVENTURE, GOLD, CRYSTAL,}

@@ -100,7 +100,6 @@ public class TitleManager : MonoBehaviour {
 		
 		
 		// アテンションフェードアウト
-		logoHash = new Hashtable();
 		logoHash.Add("from", 1f);
 		logoHash.Add("to", 0f);
 		logoHash.Add("time", 2f);
@@ -229,7 +228,6 @@ public class TitleManager : MonoBehaviour {
 		yield return www;
 		
 		// 判定
-		string newInfoNo = string.Empty;
 		bool downloadNewInfo = true;
 		// まずはエラーじゃない事を確認
 		if (!string.IsNullOrEmpty(www.error)){
@@ -242,14 +240,8 @@ public class TitleManager : MonoBehaviour {
 			if(www.text == null || www.text.Trim() == string.Empty){
 				downloadNewInfo = false;
 			} else {
-				// 取得できたので
-				downloadNewInfo = true;
-
 				// お知らせを読みます
 				string[] serverInfo = www.text.Split("\n"[0]);
-
-				// １行目を判定番号に適用させます
-				newInfoNo = serverInfo[0];
 
 				// これが前回見たお知らせと異なる場合に「新しいお知らせだよウィンドウ」を呼び出します
 				// (前回見たお知らせは端末のPlayerPrefsに保存してあります)
