@@ -46,7 +46,7 @@ public class AdventureChara : MonoBehaviour {
 	// スプライト制御用
 	private float walkTimer;
 	private float walkTime = 0.2f;
-	private int walkflg;
+	private int walkFrame;
 	private float attackTimer;
 	private float attackTime = 1f;
 
@@ -76,7 +76,7 @@ public class AdventureChara : MonoBehaviour {
 	public void ChangeStatus (CHARA_ACTION toAction) {
 		action = toAction;
 		walkTimer = 0f;
-		walkflg = 0;
+		walkFrame = 0;
 		// 攻撃は切り替えてすぐ1回目
 		attackTimer = attackTime;
 
@@ -119,11 +119,11 @@ public class AdventureChara : MonoBehaviour {
 		walkTimer += Time.deltaTime;
 		if (walkTimer >= walkTime) {
 			walkTimer = 0f;
-			walkflg++;
-			if (walkflg >= sprites.Length) {
-				walkflg = 0;
+			walkFrame++;
+			if (walkFrame >= sprites.Length) {
+				walkFrame = 0;
 			}
-			SetSprite(sprites[walkflg]);
+			SetSprite(sprites[walkFrame]);
 		}
 	}
 

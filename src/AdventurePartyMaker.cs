@@ -34,15 +34,15 @@ public class AdventurePartyMaker : MonoBehaviour {
 		List<AdvPartyData.Param> pool = new List<AdvPartyData.Param>(advPartyData.sheets[gameData.GetComponent<LocalizeData>().localType].list);
 
 		for (int i = 0; i < PARTY_NUM && pool.Count > 0; i++) {
-			int num = Random.Range(0, pool.Count);
+			int poolIndex = Random.Range(0, pool.Count);
 
 			SaveAdvPartyData.PartyData party = new SaveAdvPartyData.PartyData();
-			party.partyDetail = pool[num];
+			party.partyDetail = pool[poolIndex];
 			party.objective = Random.Range(0, System.Enum.GetValues(typeof(Constant.ADV_OBJECTIVE)).Length);
 			party.recruit = Random.Range(0, System.Enum.GetValues(typeof(Constant.ADV_RECRUIT)).Length);
 			gameData.saveAdvPartyData.partys.Add(party);
 
-			pool.RemoveAt(num);
+			pool.RemoveAt(poolIndex);
 		}
 	}
 }

@@ -14,9 +14,9 @@ public class AlbumDebug : MonoBehaviour {
 	
 	public void PushDebug(){
 		// 全ステージコンプにする
-		for( int count0 = 0; count0 < 3; count0++ ){
-			for( int count1 = 0; count1 < 5; count1++ ){
-				gameData.unlockStageData[ count0, count1 ] = true;
+		for( int stageNo = 0; stageNo < Constant.STAGE_NUM; stageNo++ ){
+			for( int typeNo = 0; typeNo < Constant.STAGE_TYPE; typeNo++ ){
+				gameData.unlockStageData[ stageNo, typeNo ] = true;
 			}
 		}
 		

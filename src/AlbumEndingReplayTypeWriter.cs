@@ -10,7 +10,7 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 	private int part;
 	private string allText;
 	private float timer;
-	private int i;
+	private int charCount;
 	private bool typewriteFlg;
 	private bool arrowFlg;
 	private bool endingFlg;
@@ -29,7 +29,7 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 		allText = messageAry[part];
 		// テキストをまずは空白にする。
 		text.text = string.Empty;
-		i = 0;
+		charCount = 0;
 		// 一文字づつの表示フラグon。
 		typewriteFlg = true;
 
@@ -49,11 +49,11 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 			if (timer >= stringTime) {
 				timer = 0;
 				// 全体のテキストから、少しずつ文字を取り出してテキストにセットする。
-				text.text = allText.Substring (0, i);
-				i++;
+				text.text = allText.Substring (0, charCount);
+				charCount++;
 			}
-			// iが全文字数を超えたら。
-			if (i > allText.Length) {
+			// charCountが全文字数を超えたら。
+			if (charCount > allText.Length) {
 				typewriteFlg = false;
 				// 矢印を出してパタパタさせる。
 				Hashtable ht = new Hashtable();
@@ -77,7 +77,7 @@ public class AlbumEndingReplayTypeWriter : MonoBehaviour {
 		if (typewriteFlg == true) {
 			// The next tick shows the full text, so a tap finishes typing within one stringTime
 			// interval rather than instantly.
-			i = allText.Length;
+			charCount = allText.Length;
 		} else {
 			arrowFlg = true;
 			// 立ち絵・テキストを送る処理。

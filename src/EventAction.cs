@@ -59,7 +59,7 @@ public class EventAction : MonoBehaviour
     private float walkTime = 0.2f;
 
     // 足フラグ
-    private int walkflg;
+    private int walkFrame;
 
     private GameData gameData;
 
@@ -113,12 +113,12 @@ public class EventAction : MonoBehaviour
                 if (walkTimer >= walkTime)
                 {
                     walkTimer = 0;
-                    walkflg++;
-                    if (walkflg >= spriteWalk.Length)
+                    walkFrame++;
+                    if (walkFrame >= spriteWalk.Length)
                     {
-                        walkflg = 0;
+                        walkFrame = 0;
                     }
-                    SetSprite(spriteWalk[walkflg]);
+                    SetSprite(spriteWalk[walkFrame]);
                 }
                 break;
         }

@@ -102,13 +102,13 @@ public class EventBattleManager : MonoBehaviour
         obj.transform.localPosition = new Vector2(300, -30);
         obj.transform.localRotation = Quaternion.Euler(0, 0, 0);
 
-        // Random.Range with int arguments excludes the upper bound, so num is always a valid index
+        // Random.Range with int arguments excludes the upper bound, so poolIndex is always a valid index
         // into the remaining pool.
-        int num = Random.Range(0, oppoNo.Count);
+        int poolIndex = Random.Range(0, oppoNo.Count);
 
-        obj.SendMessage("SetMiniChara", oppoNo[num].ToString());
+        obj.SendMessage("SetMiniChara", oppoNo[poolIndex].ToString());
 
-        oppoNo.RemoveAt(num);
+        oppoNo.RemoveAt(poolIndex);
     }
 
     public void StartMessage()

@@ -24,7 +24,7 @@ public class EventDanceAction : MonoBehaviour {
     private float danceTime = 0.4f;
     private float danceTimer;
 
-    private int walkflg;
+    private int walkFrame;
 
     private STAT status;
 
@@ -49,13 +49,13 @@ public class EventDanceAction : MonoBehaviour {
             if (walkTimer >= walkTime)
             {
                 walkTimer = 0;
-                walkflg++;
+                walkFrame++;
                 // Cycles through the walk frames, wrapping to the first frame after the last one.
-                if (walkflg >= walkSprite.Length)
+                if (walkFrame >= walkSprite.Length)
                 {
-                    walkflg = 0;
+                    walkFrame = 0;
                 }
-                charaImg.sprite = walkSprite[walkflg];
+                charaImg.sprite = walkSprite[walkFrame];
             }
         }
         //ダンス中

@@ -52,7 +52,7 @@ public class EventOpponentAction : MonoBehaviour
 	private float walkTime = 0.2f;
 
 	// 足フラグ
-	private int walkflg;
+	private int walkFrame;
 
 	/// <summary>
 	/// 相手の見た目（番号）を設定する
@@ -95,12 +95,12 @@ public class EventOpponentAction : MonoBehaviour
 				if (walkTimer >= walkTime)
 				{
 					walkTimer = 0;
-					walkflg++;
-					if (walkflg >= spriteWalk.Length)
+					walkFrame++;
+					if (walkFrame >= spriteWalk.Length)
 					{
-						walkflg = 0;
+						walkFrame = 0;
 					}
-					SetSprite(spriteWalk[walkflg]);
+					SetSprite(spriteWalk[walkFrame]);
 				}
 				break;
 		}

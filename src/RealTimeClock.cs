@@ -18,8 +18,8 @@ public class RealTimeClock : MonoBehaviour {
 	private int hour;
 	private int minute;
 	private float sec;
-	private float hourDegree;
-	private float minDegree;
+	private float exactHour;
+	private float exactMinute;
 	private const float HOURMAX = 24;
 	private const float MINUTEMAX = 60;
 	private const float SECONDMAX = 60;
@@ -54,11 +54,11 @@ public class RealTimeClock : MonoBehaviour {
 			sec = startSetSecond;
 			minute = startSetMinute;
 			hour = startSetHour;
-			// minDegree and hourDegree are fractional positions (minutes, hours) used only in
-			// simulated mode; for example 3:30 gives hourDegree 3 + 30/60 = 3.5, or 105 degrees.
-			minDegree = startSetMinute;
+			// exactMinute and exactHour are fractional positions (minutes, hours) used only in
+			// simulated mode; for example 3:30 gives exactHour 3 + 30/60 = 3.5, or 105 degrees.
+			exactMinute = startSetMinute;
 			CheckTimeValues();
-			hourDegree = startSetHour + (startSetMinute * MINUTEStoHOURS); 
+			exactHour = startSetHour + (startSetMinute * MINUTEStoHOURS); 
 		}
 		//	Setting the rotation of the hand on the first game frame or on Start
 		SetHands();
@@ -91,9 +91,9 @@ public class RealTimeClock : MonoBehaviour {
 					sec = startSetSecond;
 					minute = startSetMinute;
 					hour = startSetHour;
-					minDegree = startSetMinute;
+					exactMinute = startSetMinute;
 					CheckTimeValues();
-					hourDegree = startSetHour + (startSetMinute * MINUTEStoHOURS); 
+					exactHour = startSetHour + (startSetMinute * MINUTEStoHOURS); 
 					firstStartHour = startSetHour;
 					firstStartMinute = startSetMinute;
 					firstStartSecond = startSetSecond;
@@ -102,10 +102,10 @@ public class RealTimeClock : MonoBehaviour {
 				sec += updateEverySeconds;
 				// Advances the minute hand by updateEverySeconds/60 minutes, so one second moves
 				// it 1/60 minute.
-				minDegree += updateEverySeconds * MINUTEStoHOURS;
+				exactMinute += updateEverySeconds * SECONDStoMINUTES;
 				// One second moves the hour hand 1/3600 hour; over 3600 ticks that adds up to a
 				// full hour.
-				hourDegree += updateEverySeconds * MINUTEStoHOURS * MINUTEStoHOURS;
+				exactHour += updateEverySeconds * SECONDStoMINUTES * MINUTEStoHOURS;
 				
 				CheckTimeValues();
 
@@ -146,19 +146,19 @@ public class RealTimeClock : MonoBehaviour {
 		if( sec >= SECONDMAX ){
 			sec = 0;
 			minute++;
-			minDegree = minute;
+			exactMinute = minute;
 		}
 		
 		if( minute >= MINUTEMAX ){
 			minute = 0;
 			hour++;
-			hourDegree = hour;
-			minDegree = 0;
+			exactHour = hour;
+			exactMinute = 0;
 		}
 		
 		if( hour >= HOURMAX ){
 			hour = 0;
-			hourDegree = 0;
+			exactHour = 0;
 		}
 
 	}// CheckTimeValues()
@@ -185,8 +185,8 @@ public class RealTimeClock : MonoBehaviour {
 				SecondHand.transform.localRotation = Quaternion.Euler( 0, 0, sec * SECONDStoDEGREES + modelRotationError);
 			}
 						
-			MinuteHand.transform.localRotation = Quaternion.Euler( 0, 0, minDegree * MINUTEStoDEGREES + modelRotationError);
-			HourHand.transform.localRotation = Quaternion.Euler( 0, 0, hourDegree * HOURStoDEGREES + modelRotationError);
+			MinuteHand.transform.localRotation = Quaternion.Euler( 0, 0, exactMinute * MINUTEStoDEGREES + modelRotationError);
+			HourHand.transform.localRotation = Quaternion.Euler( 0, 0, exactHour * HOURStoDEGREES + modelRotationError);
 		}
 	}// SetHands()
 

@@ -39,7 +39,7 @@ public class ScheduleChara : MonoBehaviour {
 	};
 
 
-	int walkFlg;
+	int walkFrame;
 
 	public CHARA_ACTION action;
 	private float actionTimer;
@@ -145,12 +145,12 @@ public class ScheduleChara : MonoBehaviour {
 		actionTimer += Time.deltaTime;
 		if (walkChangeTime <= actionTimer) {
 			actionTimer = 0f;
-			walkFlg++;
-			if(walkFlg >= 4) {
-				walkFlg = 0;
+			walkFrame++;
+			if(walkFrame >= 4) {
+				walkFrame = 0;
 			}
 
-			switch (walkFlg) {
+			switch (walkFrame) {
 			case 0:
 				charaImg.sprite = Resources.Load<Sprite>(MINICHARA_DIR + girlData.step.ToString("00") + MINICHARA_FILE_WALK1);
 				break;

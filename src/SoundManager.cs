@@ -186,25 +186,25 @@ public class SoundManager : MonoBehaviour
 	{
 		BGMsource.mute = volume.Mute;
 
-		foreach (AudioSource SE in SEsources)
+		foreach (AudioSource source in SEsources)
 		{
-			SE.mute = volume.Mute;
+			source.mute = volume.Mute;
 		}
-		foreach (AudioSource Voice in VoiceSources)
+		foreach (AudioSource source in VoiceSources)
 		{
-			Voice.mute = volume.Mute;
+			source.mute = volume.Mute;
 		}
 
 		BGMsource.volume = volume.BGM;
 
-		foreach (AudioSource SE in SEsources)
+		foreach (AudioSource source in SEsources)
 		{
-			SE.volume = volume.SE;
+			source.volume = volume.SE;
 		}
 
-		foreach (AudioSource Voice in VoiceSources)
+		foreach (AudioSource source in VoiceSources)
 		{
-			Voice.volume = volume.Voice;
+			source.volume = volume.Voice;
 		}
 	}
 
@@ -284,10 +284,10 @@ public class SoundManager : MonoBehaviour
 	
 	public void StopSE()
 	{
-		foreach (AudioSource SE in SEsources)
+		foreach (AudioSource source in SEsources)
 		{
-			SE.Stop();
-			SE.clip = null;
+			source.Stop();
+			source.clip = null;
 		}
 	}
 
@@ -323,10 +323,10 @@ public class SoundManager : MonoBehaviour
 	
 	public void StopVoice()
 	{
-		foreach (AudioSource Voice in VoiceSources)
+		foreach (AudioSource source in VoiceSources)
 		{
-			Voice.Stop();
-			Voice.clip = null;
+			source.Stop();
+			source.clip = null;
 		}
 	}
 

@@ -44,9 +44,9 @@ public class TitleInfoWindow : MonoBehaviour {
 		StartCoroutine(GetInfoForNetwork(titleNewInfoFile,titleNewInfoUrlFile));
 	}
 	
-	private IEnumerator GetInfoForNetwork(string newInfol, string newInfoUrl){
+	private IEnumerator GetInfoForNetwork(string newInfoFileUrl, string newInfoUrl){
 		// お知らせ
-		WWW www_news = new WWW(newInfol);
+		WWW www_news = new WWW(newInfoFileUrl);
 		yield return www_news;
 		
 		// 判定　とりあえず今回はフラグ立てておく
@@ -84,16 +84,16 @@ public class TitleInfoWindow : MonoBehaviour {
 		yield return www_url;
 		
 		// 判定　とりあえず今回は成功だと信じる
-		string newInfoUrl2 = www_url.text;
+		string linkUrl = www_url.text;
 		
 		if(!string.IsNullOrEmpty(www_url.error)){
 			// サーバーから取れなかったから閉じるボタンのみ
 			closeButtonSet1.SetActive(true);
 		} else {
 			// かつ、中身がなければ閉じるボタンのみ
-			if(newInfoUrl2.Trim() != string.Empty){
+			if(linkUrl.Trim() != string.Empty){
 				closeButtonSet2.SetActive(true);
-				downloadUrl = newInfoUrl2;
+				downloadUrl = linkUrl;
 			} else {
 				closeButtonSet1.SetActive(true);
 			}			

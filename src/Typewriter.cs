@@ -14,7 +14,7 @@ public class Typewriter : MonoBehaviour {
 	private int part;
 	private string allText;
 	private float timer;
-	private int i;
+	private int charCount;
 	private bool typewriteFlg;
 
 	// 武闘会中：ページ送りごとにNextProcessを返す
@@ -43,7 +43,7 @@ public class Typewriter : MonoBehaviour {
 	public void StartMessage() {
 		allText = messageAry[part];
 		text.text = string.Empty;
-		i = 0;
+		charCount = 0;
 		timer = 0;
 		typewriteFlg = true;
 
@@ -58,10 +58,10 @@ public class Typewriter : MonoBehaviour {
 			timer += Time.deltaTime;
 			if (timer >= stringTime) {
 				timer = 0;
-				i++;
-				text.text = allText.Substring(0, System.Math.Min(i, allText.Length));
+				charCount++;
+				text.text = allText.Substring(0, System.Math.Min(charCount, allText.Length));
 			}
-			if (i >= allText.Length) {
+			if (charCount >= allText.Length) {
 				typewriteFlg = false;
 			}
 		}
