@@ -124,7 +124,7 @@ public class ShopBuySet : MonoBehaviour {
                 itemListObj.transform.Find("mrl_num").GetComponent<Text>().text = itemDetail.itemDetail.up_mrl.ToString();
                 itemListObj.transform.Find("price").GetComponent<Text>().text = itemDetail.itemDetail.buying_price.ToString("n0");
             } else {
-                itemListObj = Instantiate(itemOtherList) as  GameObject;
+                itemListObj = Instantiate(itemOtherList);
 
                 itemListObj.GetComponent<ShopItemData>().shopItem = itemDetail;
 

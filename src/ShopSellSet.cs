@@ -91,11 +91,11 @@ public class ShopSellSet : MonoBehaviour {
                 GameObject itemListObj = null;
 
                 if ((sellItemArray [i] as SaveData.MyItemData).itemDetail.item_type == 0) {
-                    itemListObj = Instantiate(equipItemList) as  GameObject;  
+                    itemListObj = Instantiate(equipItemList);  
 
                     ViewEquipItemData(itemListObj, sellItemArray [i] as SaveData.MyItemData);
                 } else {
-                    itemListObj = Instantiate(othreItemList) as  GameObject;  
+                    itemListObj = Instantiate(othreItemList);  
                     
                     ViewOthreItemData(itemListObj, sellItemArray [i] as SaveData.MyItemData);
                 }
