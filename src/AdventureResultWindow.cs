@@ -57,7 +57,7 @@ public class AdventureResultWindow : MonoBehaviour {
 			if (items != string.Empty) {
 				items += "\r\n";
 			}
-			if (itemController.IsItemMax()) {
+			if (itemController.HasBagSpace()) {
 				SaveData.MyItemData item = new SaveData.MyItemData();
 				item.itemDetail = param;
 				itemController.LootItemToBag(item);

@@ -24,7 +24,7 @@ public class EventBirthManager : MonoBehaviour {
     public GameObject presentGoldList;
 
     private ArrayList presentItemArray;
-    private int gold;
+    private int goldRowCount;
     /// <summary>
     /// A gold amount is offered only when money covers it. For example, with 1500 money only the
     /// 500 and 1000 rows appear.
@@ -103,18 +103,18 @@ public class EventBirthManager : MonoBehaviour {
                 if (presentGold[i] <= gameData.money)
                 {
                     count++;
-                    GameObject noPresent = Instantiate(presentGoldList, scroll.transform, false);
+                    GameObject goldRow = Instantiate(presentGoldList, scroll.transform, false);
 
-                    noPresent.SendMessage("SetGold", presentGold[i]);
-                    noPresent.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + "item_coin");
-                    noPresent.transform.Find("itemName").GetComponent<Text>().text = presentGold[i].ToString() + "G";
-                    noPresent.name = presentGold[i].ToString();
+                    goldRow.SendMessage("SetGold", presentGold[i]);
+                    goldRow.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + "item_coin");
+                    goldRow.transform.Find("itemName").GetComponent<Text>().text = presentGold[i].ToString() + "G";
+                    goldRow.name = presentGold[i].ToString();
                 }
             }
 
             // The count of affordable gold rows is stored because the offsets on later pages
             // depend on it. It is set only on page 1, so page 1 has to be shown first.
-            gold = count;
+            goldRowCount = count;
         }
 
         if (presentPage == 1)
@@ -132,11 +132,11 @@ public class EventBirthManager : MonoBehaviour {
         }
         else
         {
-            // The first item index on page p is PAGE_ITEM_NUM*(p-1) - gold - 1. For example, with
-            // 10 rows per page and 2 gold rows, page 2 starts at item 7.
-            for (int i = Constant.PAGE_ITEM_NUM * (presentPage - 1) - gold - 1; i < presentItemArray.Count; i++)
+            // The first item index on page p is PAGE_ITEM_NUM*(p-1) - goldRowCount - 1. For example,
+            // with 10 rows per page and 2 gold rows, page 2 starts at item 7.
+            for (int i = Constant.PAGE_ITEM_NUM * (presentPage - 1) - goldRowCount - 1; i < presentItemArray.Count; i++)
             {
-                if (i < Constant.PAGE_ITEM_NUM * page - gold - 1)
+                if (i < Constant.PAGE_ITEM_NUM * page - goldRowCount - 1)
                 {
                     CreateItemData(presentItemArray[i] as MyItemData);
                 }
@@ -152,7 +152,7 @@ public class EventBirthManager : MonoBehaviour {
         {
             // The rows counted are the no-present row, the gold rows and all items. A "next"
             // button is shown only when these overflow one page.
-            if (gold + 1 + presentItemArray.Count > Constant.PAGE_ITEM_NUM)
+            if (goldRowCount + 1 + presentItemArray.Count > Constant.PAGE_ITEM_NUM)
             {
                 scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * Constant.PAGE_ITEM_NUM + 50);
                 scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * Constant.PAGE_ITEM_NUM);
@@ -163,8 +163,8 @@ public class EventBirthManager : MonoBehaviour {
             //1ページめの　表示する個数が　１０個未満なら
             else
             {
-                scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (gold + 1 + presentItemArray.Count));
-                scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (gold + 1 + presentItemArray.Count));
+                scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (goldRowCount + 1 + presentItemArray.Count));
+                scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (goldRowCount + 1 + presentItemArray.Count));
 
                 scrollBase.transform.Find("previous").gameObject.SetActive(false);
                 scrollBase.transform.Find("next").gameObject.SetActive(false);
@@ -176,7 +176,7 @@ public class EventBirthManager : MonoBehaviour {
         else
         {
             //表示する個数が１０個以上
-            if (gold + 1 + presentItemArray.Count > Constant.PAGE_ITEM_NUM * page)
+            if (goldRowCount + 1 + presentItemArray.Count > Constant.PAGE_ITEM_NUM * page)
             {
                 // The extra 100 units in height leave room for both the previous and next buttons.
                 // A height of +50 allows for one button.
@@ -191,8 +191,8 @@ public class EventBirthManager : MonoBehaviour {
             {
                 // The last page is sized to its leftover rows: the total row count minus
                 // PAGE_ITEM_NUM for each earlier page.
-                scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (presentItemArray.Count + gold + 1 - Constant.PAGE_ITEM_NUM * (page - 1)) + 50);
-                scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (presentItemArray.Count + gold + 1 - Constant.PAGE_ITEM_NUM * (page - 1)));
+                scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (presentItemArray.Count + goldRowCount + 1 - Constant.PAGE_ITEM_NUM * (page - 1)) + 50);
+                scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * (presentItemArray.Count + goldRowCount + 1 - Constant.PAGE_ITEM_NUM * (page - 1)));
 
                 scrollBase.transform.Find("previous").gameObject.SetActive(true);
                 scrollBase.transform.Find("next").gameObject.SetActive(false);
@@ -201,15 +201,15 @@ public class EventBirthManager : MonoBehaviour {
             scroll.transform.localPosition = new Vector2(0,-50);
         }
 
-        bool flg = false;
+        bool hasChild = false;
         // This checks scrollBase, not scroll. If it has no children, the event ends as if no gold
         // were given.
         foreach(Transform child in scrollBase.transform)
         {
-            flg = true;
+            hasChild = true;
         }
 
-        if (flg == false)
+        if (hasChild == false)
         {
             GameObject.Find("EventWindow").SendMessage("BirthDayEndProcessGold", 0);
             Destroy(gameObject);
@@ -251,7 +251,7 @@ public class EventBirthManager : MonoBehaviour {
     }
 
     //表示関数
-    private void ViewOthreItemData(GameObject scrollBase, GameObject itemListObj, MyItemData itemData)
+    private void ViewOthreItemData(GameObject parent, GameObject itemListObj, MyItemData itemData)
     {
 
         itemListObj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + itemData.itemDetail.icon);
@@ -260,7 +260,7 @@ public class EventBirthManager : MonoBehaviour {
 
         itemListObj.name = itemData.itemNo.ToString();
 
-        itemListObj.transform.SetParent(scrollBase.transform, false);
+        itemListObj.transform.SetParent(parent.transform, false);
     }
 
     public void PresentItem(GameObject obj)

@@ -55,18 +55,18 @@ public class EventController : MonoBehaviour
 
         // Month before the birth month, with 1 wrapping round to 12; in that month at age 21 no
         // event fires, because the pre-ending show is displayed then.
-        int month = gameData.activeGirl.birthMonth - 1;
+        int preMonth = gameData.activeGirl.birthMonth - 1;
 
-        if (month == 0)
+        if (preMonth == 0)
         {
 
-            month = 12;
+            preMonth = 12;
 
         }
 
 
         //スケジュールセレクトではエベントを発生させない
-        if (GameObject.FindGameObjectWithTag("Tutorial") || (gameData.activeGirl.age == 21 && (month) == gameData.month))
+        if (GameObject.FindGameObjectWithTag("Tutorial") || (gameData.activeGirl.age == 21 && (preMonth) == gameData.month))
         {
             gameManager.PassTime();
             return;
@@ -79,7 +79,7 @@ public class EventController : MonoBehaviour
 
         // Age and month joined as text, so age 21 in month 10 gives "2110"; this is the only turn
         // that checks ending events.
-        var jData = gameData.activeGirl.age.ToString() + targetMonth.ToString();
+        var ageMonth = gameData.activeGirl.age.ToString() + targetMonth.ToString();
 
         //12月の場合は年間イベント keyName : event_year　
         if (targetMonth == 12)
@@ -92,7 +92,7 @@ public class EventController : MonoBehaviour
 
 
         }
-        else if (jData == "2110")
+        else if (ageMonth == "2110")
         {
 
             JudgeEndingEvent();
@@ -132,8 +132,8 @@ public class EventController : MonoBehaviour
         for (int i = 0; i < eventData.sheets[localize.localType].list.Count; i++)
         {
 
-            string eve_name = eventData.sheets[localize.localType].list[i].event_type;
-            if (eve_name.Contains("ending"))
+            string eventType = eventData.sheets[localize.localType].list[i].event_type;
+            if (eventType.Contains("ending"))
             {
 
                 EventData.Param eventParam = eventData.sheets[localize.localType].list[i];
@@ -265,7 +265,7 @@ public class EventController : MonoBehaviour
     }
 
 	//渡された情報でイベント発生
-	public void EventOccurs(EventData.Param eventData)
+	public void EventOccurs(EventData.Param eventParam)
 	{
 		
 		//イベント毎にタグを変更してメソッドを呼べるようにする。
@@ -274,7 +274,7 @@ public class EventController : MonoBehaviour
         eventSetObj.name = "EventWindow";
         eventManager = eventSetObj.GetComponent<EventManager>();
         
-        eventManager.SetEventData(eventData);
+        eventManager.SetEventData(eventParam);
 	}
     
 
@@ -310,15 +310,15 @@ public class EventController : MonoBehaviour
         for (int i = 0; i < eventData.sheets[localize.localType].list.Count; i++)
         {
 
-            string eve_name = eventData.sheets[localize.localType].list[i].event_type;
-            if (eve_name.Contains("base"))
+            string eventType = eventData.sheets[localize.localType].list[i].event_type;
+            if (eventType.Contains("base"))
             {
 
                 smallEventList.Add(eventData.sheets[localize.localType].list[i]);
 
             }
 
-            if (findList.Contains(eve_name))
+            if (findList.Contains(eventType))
             {
 
                 smallEventList.Add(eventData.sheets[localize.localType].list[i]);

@@ -173,7 +173,7 @@ public class EventManager : MonoBehaviour {
 	private void LootItem(int itemCd) {
 		ItemController itemController = gameData.GetComponent<ItemController>();
 		// 鞄に空きがなければもらえない
-		if (!itemController.IsItemMax()) {
+		if (!itemController.HasBagSpace()) {
 			return;
 		}
 		foreach (ItemData.Param param in itemData.sheets[0].list) {

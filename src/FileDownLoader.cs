@@ -140,27 +140,27 @@ public class FileDownLoader : MonoBehaviour {
 			//取得したサーバー情報を整理
 			string txt = www_download_file.text;
 			// One line per file, each "name,hash"; empty lines and CR of CRLF endings are dropped, a
-			// line with no comma makes sp1[1] throw.
-			string[] sp0 = txt.Split( new char[]{ '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
+			// line with no comma makes fields[1] throw.
+			string[] lines = txt.Split( new char[]{ '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
 			
 			// All four arrays share the same index, so a file's name, hash, retry count and result
 			// stay aligned.
-			fileName = new string[ sp0.Length ];
-			fileCheck = new string[ sp0.Length ];
-			checkCounter = new int[ sp0.Length ];
-			downloadInfo = new string[ sp0.Length ];
+			fileName = new string[ lines.Length ];
+			fileCheck = new string[ lines.Length ];
+			checkCounter = new int[ lines.Length ];
+			downloadInfo = new string[ lines.Length ];
 			
-			for( int count = 0; count < sp0.Length; count++ ){
-				string[] sp1 = sp0[count].Split(',');
+			for( int count = 0; count < lines.Length; count++ ){
+				string[] fields = lines[count].Split(',');
 				
 				// 保存先フォルダの外を指すファイル名はサーバ情報の異常として扱う
-				if( !IsInDataFolder( sp1[0] ) ){
+				if( !IsInDataFolder( fields[0] ) ){
 					Instantiate( serverOut );
 					yield break;
 				}
 				
-				fileName[count] = sp1[0];
-				fileCheck[count] = sp1[1];
+				fileName[count] = fields[0];
+				fileCheck[count] = fields[1];
 			}
 			
 			
@@ -278,7 +278,7 @@ public class FileDownLoader : MonoBehaviour {
 	}
 	
 	private bool CheckFile( string file, int procNo ){
-		bool flg;
+		bool hashMatches;
 		
 		System.Security.Cryptography.MD5CryptoServiceProvider md5CSP = new System.Security.Cryptography.MD5CryptoServiceProvider();
 		FileStream fs = new FileStream( file, FileMode.Open, FileAccess.Read );
@@ -291,14 +291,14 @@ public class FileDownLoader : MonoBehaviour {
 		downloadInfo[procNo] = fileName[procNo] + "," + hashvalue;
 		
 		if( hashvalue.Equals(fileCheck[procNo]) ){
-			flg = true;
+			hashMatches = true;
 		}else{
-			flg = false;
+			hashMatches = false;
 		}
 		
 		fs.Close();
 		
-		return flg;
+		return hashMatches;
 	}
 	// Update is called once per frame
 	void Update () {

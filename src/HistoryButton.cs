@@ -20,11 +20,11 @@ public class HistoryButton : MonoBehaviour
         // ボタン名取得
         int.TryParse(this.name.Replace("historyList_", string.Empty), out charaNo);
 
-        var btn = GameObject.Find(Constant.GO_ALBUM_HISTORY_WINDOW).GetComponent<AlbumHistorySet>();
+        var historySet = GameObject.Find(Constant.GO_ALBUM_HISTORY_WINDOW).GetComponent<AlbumHistorySet>();
 
         // List item names count from 0 ("historyList_0"), while SelectMusume takes numbers
         // counting from 1.
-        btn.SelectMusume(charaNo + 1);
+        historySet.SelectMusume(charaNo + 1);
 	}
 
 }

@@ -121,7 +121,7 @@ public class InfoBoardManager : MonoBehaviour
 	public void SelectInfoButton()
 	{
 		// お知らせウィンドウ生成
-        GameObject tran = Instantiate (infoBoardPref);
+        GameObject infoBoard = Instantiate (infoBoardPref);
         
         //到着オブジェクトを非表示に
         NonActiveInfoButton();
@@ -131,9 +131,9 @@ public class InfoBoardManager : MonoBehaviour
 		PlayerPrefs.Save ();
 
 		if(koukokuSuccessFlg) {
-			tran.GetComponent<InfoBoard> ().MakeKoukokuBoard (koukoku_url,koukoku_description);
+			infoBoard.GetComponent<InfoBoard> ().MakeKoukokuBoard (koukoku_url,koukoku_description);
 		}else{
-			tran.GetComponent<InfoBoard> ().MakeInfoBoard (newInfoFlg, newInfoStringArray);
+			infoBoard.GetComponent<InfoBoard> ().MakeInfoBoard (newInfoFlg, newInfoStringArray);
 		}
 	}
 }

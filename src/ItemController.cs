@@ -21,7 +21,7 @@ public class ItemController : MonoBehaviour {
 	/// <summary>
 	/// True while the bag still has room for one more item; callers refuse the item when false.
 	/// </summary>
-	public bool IsItemMax () {
+	public bool HasBagSpace () {
 		return gameData.itemList.Count < gameData.maxCarry;
 	}
 
@@ -50,16 +50,16 @@ public class ItemController : MonoBehaviour {
 	/// Puts a copy of the item into the bag under a fresh item number, so a shop row bought twice
 	/// never gives two entries sharing one object. Numbers start at 1: 0 means "nothing equipped".
 	/// </summary>
-	public void LootItemToBag (SaveData.MyItemData itemData) {
+	public void LootItemToBag (SaveData.MyItemData lootItem) {
 		gameData.uniqueItemNo++;
 
 		SaveData.MyItemData item = new SaveData.MyItemData();
 		item.itemNo = gameData.uniqueItemNo;
-		item.itemDetail = itemData.itemDetail;
+		item.itemDetail = lootItem.itemDetail;
 		gameData.itemList.Add(item);
 
 		// 図鑑の発見フラグ（アイテムコード1がindex 0）
-		int index = itemData.itemDetail.item_cd - 1;
+		int index = lootItem.itemDetail.item_cd - 1;
 		if (index >= 0 && index < gameData.itemCompAry.Length) {
 			gameData.itemCompAry[index] = true;
 		}

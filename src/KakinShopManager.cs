@@ -60,7 +60,7 @@ public class KakinShopManager : MonoBehaviour
             return;
         }
 
-        if (!itemController.IsItemMax())
+        if (!itemController.HasBagSpace())
         {
             GameObject alertSet = Instantiate(shortageAlert);
             alertSet.GetComponent<KakinShopAlert>().text.text = "アイテムが一杯です。";

@@ -70,13 +70,13 @@ public class NameMakingManager : MonoBehaviour
 	//=======================================================//
 	// 異常な値がないかチェック
 	//=======================================================//
-	private bool isCheckName(string name)
+	private bool isCheckName(string inputName)
 	{
 		// Trimming only affects this check; PushNext stores nameIf.text as entered.
-		name = name.Trim();
+		inputName = inputName.Trim();
 		// Accepts 2 to 10 characters after trimming; empty, whitespace-only or one-character input
 		// is rejected.
-		if(name.Length > 1 && name.Length <= 10){
+		if(inputName.Length > 1 && inputName.Length <= 10){
 			return true;
 		}else{
 			//	エラーウィンドウ表示

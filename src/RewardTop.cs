@@ -26,12 +26,12 @@ public class RewardTop : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//報酬プレゼントがある数を取得
-		int Num = SessionM.GetInstance().GetUnclaimedAchievementCount();
+		int unclaimedCount = SessionM.GetInstance().GetUnclaimedAchievementCount();
 		//報酬プレゼントがあったら
-		if (Num > 0)
+		if (unclaimedCount > 0)
 		{
 			//報酬プレゼントの数を表示
-			badge.text = Num.ToString();
+			badge.text = unclaimedCount.ToString();
 		
 			//報酬プレゼントの画像を表示
 			image.enabled = true;

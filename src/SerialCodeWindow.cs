@@ -70,7 +70,7 @@ public class SerialCodeWindow : MonoBehaviour {
 	/// 入力されたシリアルコードの判定
 	/// </summary>
 	void JudgementSerialCode () {
-		bool serialFlg = false;
+		bool codeFound = false;
 
 		gameData = GameObject.FindGameObjectWithTag("GameData").GetComponent<GameData>();
 
@@ -87,7 +87,7 @@ public class SerialCodeWindow : MonoBehaviour {
 		for (int i = 0; serialCodeArray != null && serialCodeArray.Length > i; i++) {
 			string[] split = serialCodeArray[i].Split(":"[0]);
 			if (ifSerial.text == split[0].Trim()) {
-				serialFlg = true;
+				codeFound = true;
 				if (PlayerPrefs.GetInt(split[0], 0) == 0) {
 					if (int.Parse(split[1]) == 0)
 						gameData.crystal = gameData.crystal + int.Parse(split[2]);
@@ -107,7 +107,7 @@ public class SerialCodeWindow : MonoBehaviour {
 			}
 		}
 
-		if (false == serialFlg) {
+		if (false == codeFound) {
 			GameObject obj = Instantiate(rewardWindowPref);
 			obj.SendMessage("InitMessage", "\r\nそのシリアルコードは存在しません。");
 		}

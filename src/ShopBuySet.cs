@@ -62,12 +62,12 @@ public class ShopBuySet : MonoBehaviour {
         //日付とshopYearMonth(ショップの年月)を比較して、
         //違ったら、新しく商品を並べなおす処理を行う
 
-        string isYearMonthData = gameData.year.ToString() + gameData.month.ToString();
+        string yearMonth = gameData.year.ToString() + gameData.month.ToString();
 
-        // The key is year and month joined with no separator, so year 2020 month 11 and year 202
-        // month 11 both give "202011"; a new month restocks, the same month keeps the saved list
+        // The key is year and month joined with no separator, so year 2020 month 11 and year 20201
+        // month 1 both give "202011"; a new month restocks, the same month keeps the saved list
         // including earlier purchases.
-        if (isYearMonthData != gameData.shopYearMonth) {
+        if (yearMonth != gameData.shopYearMonth) {
 
             gameData.shopItemList = new ArrayList();
             gameData.shopYearMonth = gameData.year.ToString() + gameData.month.ToString();
@@ -104,35 +104,35 @@ public class ShopBuySet : MonoBehaviour {
         scrollBase.GetComponent<RectTransform>().sizeDelta = new Vector2(SIZE_ITEM_WIDTH, SIZE_ITEM_HEIGHT * gameData.shopItemList.Count);
 
         for (int i = 0; i<gameData.shopItemList.Count; i++) {
-            SaveData.MyItemData itemDetail = gameData.shopItemList[i] as SaveData.MyItemData;
+            SaveData.MyItemData item = gameData.shopItemList[i] as SaveData.MyItemData;
             GameObject itemListObj = null;
 
-            if (itemDetail.itemDetail.item_type == 0) {
+            if (item.itemDetail.item_type == 0) {
                 itemListObj = Instantiate(itemList);
 
                 // The row carries its item so BuyItemProcess can read it back from the button's
                 // object.
-                itemListObj.GetComponent<ShopItemData>().shopItem = itemDetail;
+                itemListObj.GetComponent<ShopItemData>().shopItem = item;
 
                 itemListObj.name = "shopitem_" + i.ToString();
-                itemListObj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + itemDetail.itemDetail.icon);
-                itemListObj.transform.Find("itemName").GetComponent<Text>().text = itemDetail.itemDetail.item_name;
-                itemListObj.transform.Find("str_num").GetComponent<Text>().text = itemDetail.itemDetail.up_str.ToString();
-                itemListObj.transform.Find("int_num").GetComponent<Text>().text = itemDetail.itemDetail.up_int.ToString();
-                itemListObj.transform.Find("dex_num").GetComponent<Text>().text = itemDetail.itemDetail.up_dex.ToString();
-                itemListObj.transform.Find("apl_num").GetComponent<Text>().text = itemDetail.itemDetail.up_apl.ToString();
-                itemListObj.transform.Find("mrl_num").GetComponent<Text>().text = itemDetail.itemDetail.up_mrl.ToString();
-                itemListObj.transform.Find("price").GetComponent<Text>().text = itemDetail.itemDetail.buying_price.ToString("n0");
+                itemListObj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + item.itemDetail.icon);
+                itemListObj.transform.Find("itemName").GetComponent<Text>().text = item.itemDetail.item_name;
+                itemListObj.transform.Find("str_num").GetComponent<Text>().text = item.itemDetail.up_str.ToString();
+                itemListObj.transform.Find("int_num").GetComponent<Text>().text = item.itemDetail.up_int.ToString();
+                itemListObj.transform.Find("dex_num").GetComponent<Text>().text = item.itemDetail.up_dex.ToString();
+                itemListObj.transform.Find("apl_num").GetComponent<Text>().text = item.itemDetail.up_apl.ToString();
+                itemListObj.transform.Find("mrl_num").GetComponent<Text>().text = item.itemDetail.up_mrl.ToString();
+                itemListObj.transform.Find("price").GetComponent<Text>().text = item.itemDetail.buying_price.ToString("n0");
             } else {
                 itemListObj = Instantiate(itemOtherList);
 
-                itemListObj.GetComponent<ShopItemData>().shopItem = itemDetail;
+                itemListObj.GetComponent<ShopItemData>().shopItem = item;
 
                 itemListObj.name = "shopitem_" + i.ToString();
-                itemListObj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + itemDetail.itemDetail.icon);
-                itemListObj.transform.Find("itemName").GetComponent<Text>().text = itemDetail.itemDetail.item_name;
-                itemListObj.transform.Find("description").GetComponent<Text>().text = itemDetail.itemDetail.description;
-                itemListObj.transform.Find("price").GetComponent<Text>().text = itemDetail.itemDetail.buying_price.ToString("n0");
+                itemListObj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>(Constant.ICON_ITEM_DIR + item.itemDetail.icon);
+                itemListObj.transform.Find("itemName").GetComponent<Text>().text = item.itemDetail.item_name;
+                itemListObj.transform.Find("description").GetComponent<Text>().text = item.itemDetail.description;
+                itemListObj.transform.Find("price").GetComponent<Text>().text = item.itemDetail.buying_price.ToString("n0");
             }
             itemListObj.transform.SetParent(scrollBase.transform, false);
         }
@@ -143,10 +143,10 @@ public class ShopBuySet : MonoBehaviour {
     void SortArray(ArrayList ary) {
         for (int i = 0; i < ary.Count - 1; i ++) {
             for (int j = ary.Count - 1; j > i; j --) {
-                SaveData.MyItemData ii = (SaveData.MyItemData)ary[j];
-                SaveData.MyItemData jj = (SaveData.MyItemData)ary[j - 1];
+                SaveData.MyItemData current = (SaveData.MyItemData)ary[j];
+                SaveData.MyItemData previous = (SaveData.MyItemData)ary[j - 1];
 
-                if (ii.itemDetail.item_cd < jj.itemDetail.item_cd) {
+                if (current.itemDetail.item_cd < previous.itemDetail.item_cd) {
                     Swap (ary, j, j - 1);
                 }
             }

@@ -157,7 +157,7 @@ public class ShopManager : MonoBehaviour {
 
     // シートをスライドで表示させる
     // シートを表示と引っ込みとで同じ構造だとバグがでるので、show,hide それぞれその処理を記述している。
-    void FadeInSheet (GameObject obj, bool flg) {
+    void FadeInSheet (GameObject obj, bool redrawSellList) {
         obj.SetActive (true);
 
         obj.transform.localPosition = new Vector2 (0, POSITION_PASSIVE_Y_UPPER);
@@ -167,7 +167,7 @@ public class ShopManager : MonoBehaviour {
         ht.Add("time", WINDOW_MOVE_SPEED);
         ht.Add("easetype", iTween.EaseType.easeInOutExpo);
         // When true, the sell list is redrawn at the current page once the slide finishes.
-        if (flg == true) {
+        if (redrawSellList == true) {
             ht.Add ("oncompletetarget", gameObject);
             // iTween calls this by name on this object, so renaming the method silently stops the
             // redraw.
@@ -231,9 +231,9 @@ public class ShopManager : MonoBehaviour {
         }
 
         //持ち物の空きがあるかチェック
-        if(!itemController.IsItemMax()){
-            GameObject max = Instantiate (shortageAlert, gameObject.transform, false);
-            max.GetComponent<ShopAlert> ().text.text = "カバンが一杯です。";
+        if(!itemController.HasBagSpace()){
+            GameObject bagFullAlert = Instantiate (shortageAlert, gameObject.transform, false);
+            bagFullAlert.GetComponent<ShopAlert> ().text.text = "カバンが一杯です。";
             return;
         }
 
