@@ -193,7 +193,7 @@ public class AlbumManager : MonoBehaviour {
 		obj.transform.localPosition = new Vector2 (POSITION_X_READY, 0);
 
 		Hashtable ht = new Hashtable();
-		ht.Add( "x", 0f );
+		ht.Add( "x", POSITION_X_ENABLE );
 		ht.Add( "time", WINDOW_MOVE_SPEED );
 		ht.Add( "easetype", iTween.EaseType.easeInOutExpo );
 		ht.Add( "islocal", true );

@@ -97,7 +97,7 @@ public class CharactorTap : MonoBehaviour
         albumFlg = true;
 
         // girlStep is not yet set before Start, so the face loads straight from the album number.
-        charactorBaseFace.sprite = Resources.Load<Sprite>(Constant.CHARA_GRAPHIC_FACE + charaNo + "_" + 0);
+        charactorBaseFace.sprite = Resources.Load<Sprite>(Constant.CHARA_GRAPHIC_FACE + charaNo + "_0");
     }
 
     void Start()

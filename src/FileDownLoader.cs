@@ -306,10 +306,10 @@ public class FileDownLoader : MonoBehaviour {
 			
 			if( downloadFlg ){
 				// ダウンロード中の処理
-				fill.GetComponent< Image >().fillAmount = downloadProgress;
+				fill.fillAmount = downloadProgress;
 			}else{
 				// 通常ローディング
-				fill.GetComponent< Image >().fillAmount += 0.01f;
+				fill.fillAmount += 0.01f;
 			}
 			
 			gear.transform.Rotate(0,0,-3);
@@ -317,7 +317,7 @@ public class FileDownLoader : MonoBehaviour {
 			
 			// Both conditions are needed: every file verified and the gauge full; updateFlg is
 			// cleared so voices load once.
-			if( procCounter == fileName.Length && fill.GetComponent< Image >().fillAmount >= 1.0f ){
+			if( procCounter == fileName.Length && fill.fillAmount >= 1.0f ){
 				
 				updateFlg = false;
 				StartCoroutine( "SetVoiceData" );

@@ -49,7 +49,7 @@ public class ShopSellSet : MonoBehaviour {
 
     // Startの関数
     void Start () {
-        // The name lets ShopPagerButton and CreateSellShopDate find this sheet.
+        // The name lets CreateSellShopDate find this sheet.
         name = "SellSet";
         transform.localScale = Vector3.one;
         transform.localPosition = new Vector3(0, +1708f, 0);

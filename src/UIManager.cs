@@ -828,7 +828,7 @@ public class UIManager : MonoBehaviour
 		}
 		
         // テキストの表示も次週に進める
-        this.week.GetComponent<Text>().text = this.gamedata.week.ToString();
+        this.week.text = this.gamedata.week.ToString();
         
         hash = new Hashtable();
         hash.Add("from", 0.0f);
@@ -843,7 +843,7 @@ public class UIManager : MonoBehaviour
     private void UpdateWeekAlpha(float value)
     {
         // The colour is fixed to black, and only alpha varies, from 0 to 1.
-        this.week.GetComponent<Text>().color = new Color(0.0f, 0.0f, 0.0f, value);
+        this.week.color = new Color(0.0f, 0.0f, 0.0f, value);
     }
     
     // 月を進める
@@ -1053,7 +1053,7 @@ public class UIManager : MonoBehaviour
         this.sliderFatigue.value = Mathf.Abs(this.girl.fatigue);
         this.txtSliderFat.text = this.girl.fatigue.ToString();
         
-        // 诞生日テキストはここには設定しない。
+        // 誕生日テキストはここには設定しない。
         // 年齢
         this.age.text = this.girl.age.ToString();
         
@@ -1330,7 +1330,7 @@ public class UIManager : MonoBehaviour
             girl.ending = 99;
             if (girl.age > 21)
             {
-                girl.ending = UnityEngine.Random.Range(0, 0x14);
+                girl.ending = UnityEngine.Random.Range(0, 20);
                 girl.stage_3 = UnityEngine.Random.Range(1, 6);
                 girl.stage_2 = UnityEngine.Random.Range(1, 6);
                 girl.stage_1 = UnityEngine.Random.Range(1, 6);
@@ -1373,11 +1373,11 @@ public class UIManager : MonoBehaviour
             girl.appeal = UnityEngine.Random.Range(-1000, 1001);
             girl.moral = UnityEngine.Random.Range(-1000, 1001);
             girl.renown = UnityEngine.Random.Range(0, 1001);
-            girl.bust = UnityEngine.Random.Range(50, 0x78);
-            girl.waist = UnityEngine.Random.Range(50, 0x78);
-            girl.hip = UnityEngine.Random.Range(50, 0x78);
+            girl.bust = UnityEngine.Random.Range(50, 120);
+            girl.waist = UnityEngine.Random.Range(50, 120);
+            girl.hip = UnityEngine.Random.Range(50, 120);
             girl.height = UnityEngine.Random.Range(100, 200);
-            girl.weight = UnityEngine.Random.Range(50, 0x78);
+            girl.weight = UnityEngine.Random.Range(50, 120);
             girl.birthYear = tmpYear;
             girl.birthMonth = tmpMonth;
             // Birth years are chained, so each next girl is born when the previous one would have
