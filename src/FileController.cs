@@ -86,9 +86,7 @@ public class FileController : MonoBehaviour {
 		
 		// Base64のテキストを、バイナリ配列に戻して、そこからデータを復元
 		MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(text));
-		T resultObject = (T)bf.Deserialize(ms);
-		
-		return resultObject;
+		return (T)bf.Deserialize(ms);
 		
 	}
 
