@@ -52,9 +52,6 @@ public class ScheduleButton : MonoBehaviour {
 		} else if (schedule.submitFlg == false) {
 			SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.SELECT, 0.7f);
 			schedule.SelectSchedule(gameObject);
-		} else {
-			longtapFlg = false;
-			return;
 		}
 		longtapFlg = false;
 		detailFlg = false;
